@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 
@@ -30,6 +30,9 @@ namespace HSEditControl
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
 			// initialize standard editing values
+			// (Mono's text box cell puts its own text box in place of HsEdit here, so under
+			// Mono the base initialisation is left out)
+			if (Type.GetType("Mono.Runtime") == null)
 			base.InitializeEditingControl(rowIndex,
 				initialFormattedValue, dataGridViewCellStyle);
 
