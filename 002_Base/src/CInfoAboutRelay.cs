@@ -537,7 +537,7 @@ namespace Base
                     aParam.Add(param);
                 }
             }
-            else if (MAG == TypeDeviceInputLineGMMAG.eMAG) // МАГ
+            else if (MAG == TypeDeviceInputLineGMMAG.eMag) // МАГ
             {
                 // Protective on output 3, fire on output 5, fault on output 6, each with all 30
                 // zone flags set to 1.

@@ -468,7 +468,7 @@ namespace Base
                             ini.WriteString(strGroupNameSH, strItemConfig, strconfig);
                         }
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 #endregion
                 else if ((Typ == TypeDeviceGM.GMApc) || (Typ == TypeDeviceGM.GMApcV2))
@@ -839,7 +839,7 @@ namespace Base
                             ini.WriteString(strGroupConfig, strItemConfig, strconfig);
                         }
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else if ((Typ == TypeDeviceGM.GMV2_PU) || (Typ == TypeDeviceGM.GMV3_PU))
                 {
@@ -1111,7 +1111,7 @@ namespace Base
                             ini.WriteString(strGroupConfig, strItemConfig, strconfig);
                         }
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else if ((Typ == TypeDeviceGM.GMV2Mag) || (Typ == TypeDeviceGM.GMV3Mag))
                 {
@@ -2336,7 +2336,7 @@ namespace Base
                             }
                         }
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else if ((Typ == TypeDeviceGM.GMApc) || (Typ == TypeDeviceGM.GMApcV2))
                 {
@@ -2898,7 +2898,7 @@ namespace Base
                             indexZone++;
                         } while (!string.IsNullOrEmpty(strconfig));
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else if ((Typ == TypeDeviceGM.GMV2_PU) || (Typ == TypeDeviceGM.GMV3_PU))
                 {
@@ -2927,7 +2927,7 @@ namespace Base
                     if (string.IsNullOrEmpty(strNumber))
                     {
                         MessageBox.Show("Файл пустой или поврежден", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                        cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                         return;
                     }
                     // Block numbers outside 0..31 are reset to 0.
@@ -3525,7 +3525,7 @@ namespace Base
                         // This sets the bar to 5080, above its maximum of 171.
                         cls_SystemInterfice.UpdateProgressBar(NewDlgProgress.progressBar1, 5080);
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else if ((Typ == TypeDeviceGM.GMV2Mag) || (Typ == TypeDeviceGM.GMV3Mag))
                 {
@@ -4016,7 +4016,7 @@ namespace Base
                             }
                         }
                     }
-                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.Close, "", null, null, null);
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else
                 {

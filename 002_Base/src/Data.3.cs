@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using WinSystemLib;
 
 namespace Base
 {
@@ -16,7 +15,7 @@ namespace Base
         {
             try
             {
-                if ( GetTypeSH( index ) == TypeShDevice.m_Guard ) return "Охранный";
+                if ( GetTypeSH( index ) == TypeShDevice.m_Protective ) return "Охранный";
                 if ( GetTypeSH( index ) == TypeShDevice.m_Firefighter ) return "Пожарный";
                 if ( GetTypeSH( index ) == TypeShDevice.m_Technological ) return "Технологический";
             }

@@ -631,7 +631,7 @@ namespace Base
                 return DescriptionDevice.NameTypeDeviceMAG[5];
             else if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eKey)
                 return DescriptionDevice.NameTypeDeviceMAG[3];
-            else if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eNull)
+            else if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eKeyBoard)
                 return DescriptionDevice.NameTypeDeviceMAG[0];
             else if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eRelay)
                 return DescriptionDevice.NameTypeDeviceMAG[4];
@@ -738,8 +738,5 @@ namespace Base
             return DescriptionDevice.clrSh[i];
         }
 
-        #region Delegate
-        private delegate void OnAddRowDataGrid(DataGridView DataForChange, byte[] byArray, bool bType, int nIndexRow, TypeDeviceGM TypDev);
-        #endregion
     }
 }

@@ -9,9 +9,6 @@ namespace Base
         private delegate void OnGetTime(System.Windows.Forms.StatusStrip DataForChange, byte[] byArray);
         private delegate void OnGetTimeTool(System.Windows.Forms.ToolStrip DataForChange, byte[] byArray, TypeDeviceGM Typ);
         private delegate void OnGetTimelabel(System.Windows.Forms.Label DataForChange, byte[] byArray);
-        private delegate void OnSetVisibleRows(System.Windows.Forms.DataGridView DataForChange, NumberDataGride DataGride, int SetPoint);
-        private delegate void OnAddRowDataGrid(System.Windows.Forms.DataGridView DataForChange, byte[] byArray, bool bType, int nIndexRow, TypeDeviceGM eTypDev);
-        private delegate void OnTextDataGrid(System.Windows.Forms.DataGridView View, string str, byte[] byArray, TypeTacticDataGrid TypeTactic= TypeTacticDataGrid.eAddTextHeader, bool bAction = false, int nOffset = 0);
 
         // Индикация для устройств магистрали
         private static object Indlocker = new object();
@@ -138,7 +135,7 @@ namespace Base
             {
                 // GetTypeRelay is called again for each comparison. Any type not listed here, or
                 // an exception, gives "НЕ ИСПОЛ".
-                if (this.GetTypeRelay(index) == TypeRelayDevice.m_NotUsed)
+                if (this.GetTypeRelay(index) == TypeRelayDevice.m_Protective)
                     return "ОХРАНА";
                 else if (this.GetTypeRelay(index) == TypeRelayDevice.m_ProtectiveAlarm)
                     return "ТРЕВОГА";
@@ -223,7 +220,7 @@ namespace Base
             {
                 // Only three zone types have texts. All others, and any exception, give "НЕ
                 // ИСПОЛ".
-                if (this.GetTypeSH(index) == TypeShDevice.m_NotUsed)
+                if (this.GetTypeSH(index) == TypeShDevice.m_Protective)
                     return "ОХРАН";
                 else if (this.GetTypeSH(index) == TypeShDevice.m_Firefighter)
                     return "ПОЖАР";
@@ -510,7 +507,7 @@ namespace Base
         {
             // All BUPURIP variants (plain, RM, RM8, RM16) send the same code 1. Any type not
             // listed sends 0xff.
-            if (this.GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eNotConect)
+            if (this.GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eKeyBoard)
                 return 7;
             else if (this.GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eRelay)
                 return 9;
@@ -559,7 +556,7 @@ namespace Base
                 else if (this.GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eCALAN)
                     return 15;
             }
-            else if (Line == TypeMAGLine.eInLine)
+            else if (Line == TypeMAGLine.eExternalLine)
             {
                 // On the in line, PU and BUPURIP both send code 1. An unlisted type, or a Line
                 // value other than in or out, falls through to 0xff.

@@ -849,7 +849,7 @@ namespace Base
             try
             {
                 // Any type not listed, and any failure, falls through to "Не используется".
-                if (NewData.GetTypeSH(index) == TypeShDevice.m_Security)
+                if (NewData.GetTypeSH(index) == TypeShDevice.m_Protective)
                     return "Охранный";
                 else if (NewData.GetTypeSH(index) == TypeShDevice.m_Firefighter)
                     return "Пожарный";
@@ -906,7 +906,7 @@ namespace Base
             // Both security relay types map to one security zone. Fault maps to eAny, and
             // everything else maps to eNotUse.
             if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_ProtectiveAlarm ||
-                NewData.GetTypeRelay(index) == TypeRelayDevice.m_Security)
+                NewData.GetTypeRelay(index) == TypeRelayDevice.m_Protective)
 
                 return TypeZoneSecurityOrFireGM125.eSecurity;
             else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Firefighter)
@@ -951,7 +951,7 @@ namespace Base
                     return 1;
                 else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Fault)
                     return 2;
-                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Security)
+                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Protective)
                     return 3;
                 else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_ProtectiveAlarm)
                     return 4;
@@ -982,7 +982,7 @@ namespace Base
                 else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Fault)
                     return 9;
 
-                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Security)
+                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Protective)
                     return 10;
 
                 else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_ProtectiveAlarm)
@@ -1035,7 +1035,7 @@ namespace Base
 
                 else if (NewData.GetTypeRelay(nIndex) == TypeRelayDevice.m_Firefighter) nNumberString = 4;
 
-                else if (NewData.GetTypeRelay(nIndex) == TypeRelayDevice.m_Security) nNumberString = 2;
+                else if (NewData.GetTypeRelay(nIndex) == TypeRelayDevice.m_Protective) nNumberString = 2;
 
                 else if (NewData.GetTypeRelay(nIndex) == TypeRelayDevice.m_ProtectiveAlarm) nNumberString = 3;
 
@@ -1444,8 +1444,8 @@ namespace Base
         /// <returns>Код типа зоны.</returns>
         public int GetCodeTypeDeviceInputLine(int index)
         {
-            // Zone type codes for the device: unused lines give 6, and types not listed give 255.
-            if (NewData.GetTypeDeviceInputLine(index) == TypeDeviceInputLineGMV2.eNotUse)
+            // Zone type codes for the device: keyboard lines give 6, and types not listed give 255.
+            if (NewData.GetTypeDeviceInputLine(index) == TypeDeviceInputLineGMV2.eKeyBoard)
                 return 6;
             if (NewData.GetTypeDeviceInputLine(index) == TypeDeviceInputLineGMV2.eRelayDevice)
                 return 9;//Зона в прибор реле
@@ -3227,8 +3227,8 @@ namespace Base
                         //Геро-МАГ 
                         if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                         {
-                            //Если  TypeRelayDevice:m_Security
-                            if ((TypeRelayDevice)GetTypeRelay(i + nCOunterShByColumn) == TypeRelayDevice.m_Security) nString = 2;
+                            //Если  TypeRelayDevice.m_Protective
+                            if ((TypeRelayDevice)GetTypeRelay(i + nCOunterShByColumn) == TypeRelayDevice.m_Protective) nString = 2;
                             //Если  TypeRelayDevice:m_ProtectiveAlarm
                             else if (GetTypeRelay(i + nCOunterShByColumn) == TypeRelayDevice.m_ProtectiveAlarm) nString = 3;
                             //Если  TypeRelayDevice:m_Fire
@@ -3247,7 +3247,7 @@ namespace Base
                         //Геро-GM
                         else if (Type == TypeDeviceGM.GMV2Grand  || Type == TypeDeviceGM.GMV3Grand)
                         {
-                            if ((TypeRelayDevice)GetTypeRelay(i) == TypeRelayDevice.m_Security) nString = 2;
+                            if ((TypeRelayDevice)GetTypeRelay(i) == TypeRelayDevice.m_Protective) nString = 2;
                             else if (GetTypeRelay(i) == TypeRelayDevice.m_ProtectiveAlarm || GetTypeRelay(i) == TypeRelayDevice.m_Fire) nString = 3;
                             else if (GetTypeRelay(i) == TypeRelayDevice.m_Firefighter || GetTypeRelay(i) == TypeRelayDevice.m_Start) nString = 4;
                             else if (GetTypeRelay(i) == TypeRelayDevice.m_Attention) nString = 5;
@@ -3257,7 +3257,7 @@ namespace Base
                         //Геро-ПУ
                         else
                         {
-                            if ((TypeRelayDevice)GetTypeRelay(i) == TypeRelayDevice.m_Security || GetTypeRelay(i) == TypeRelayDevice.m_Attention) 
+                            if ((TypeRelayDevice)GetTypeRelay(i) == TypeRelayDevice.m_Protective || GetTypeRelay(i) == TypeRelayDevice.m_Attention) 
                                 nString = 2;
                             else if (GetTypeRelay(i) == TypeRelayDevice.m_ProtectiveAlarm || GetTypeRelay(i) == TypeRelayDevice.m_Fire) 
                                 nString = 3;
