@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using HSEditControl;
+using TelefonEditControl;
 
 namespace Configurator
 {
@@ -23,7 +24,7 @@ namespace Configurator
         }
 
         /// <summary>
-        /// Создание грида настроек SMS (8 строк, 11 столбцов; столбец 3 - шлейфы)
+        /// Создание грида настроек SMS (8 строк, 11 столбцов; столбец 0 - телефоны, столбец 3 - шлейфы)
         /// </summary>
         public static DataGridView CreateGridSMS()
         {
@@ -31,7 +32,7 @@ namespace Configurator
             grid.Dock = DockStyle.Fill;
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
-            grid.Columns.Add(new DataGridViewTextBoxColumn());
+            grid.Columns.Add(new DataGridViewTelefonColumn());
             grid.Columns.Add(new DataGridViewTextBoxColumn());
             grid.Columns.Add(new DataGridViewCheckBoxColumn());
             grid.Columns.Add(new DataGridViewHSColumn());
@@ -52,7 +53,6 @@ namespace Configurator
             for (int index = 0; index < 8; index++)
             {
                 grid.Rows[index].HeaderCell.Value = (index + 1).ToString();
-                grid.Rows[index].Cells[0].Value = string.Empty;
                 grid.Rows[index].Cells[1].Value = string.Empty;
                 grid.Rows[index].Cells[3].Value = new HS();
                 grid.Rows[index].Cells[2].Value = false;
