@@ -19,6 +19,23 @@ namespace Base
     }
 
     /// <summary>
+    /// Ответ устройства на запрос идентификации (0x9F): байты 6..11
+    /// </summary>
+    public struct InfoDevice
+    {
+        // байт 6: код типа устройства
+        public byte nTypyDevice;
+        // байт 7 у ПУ и МАГ: подтип устройства
+        public byte nSubTypeDevice;
+        // байт 7 у остальных: количество ШС
+        public byte nCounterSh;
+        public byte nNumberRevisionProgramSoft;
+        public byte nNumberProgramSoft;
+        public byte nNumberRevisionDevice;
+        public byte nNumberRevisionHardware;
+    }
+
+    /// <summary>
     /// Датчик на плане: координаты, выделение и подпись
     /// </summary>
     public class CoordSensor
