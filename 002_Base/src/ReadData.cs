@@ -501,15 +501,15 @@ namespace Base
         {
             //Создаем массивы 
             string strLow = null;
-            // The counter is split by position in its binary text, not by bit weight. Only the low
-            // field is incremented, and a carry out of four digits is dropped.
+            // The counter is split into two bits, two bits and four bits (strHighRight, strHigh,
+            // low). Only the low field is incremented, and a carry out of four digits is dropped.
             string strHigh = null;
             string strHighRight = null;
             string strReturn = null;
 
-            // Example: 5 is "101", all of it in the low field, so the result is 6. Example: 15 is
-            // "1111", which becomes "10000", and dropping the carry gives 0.
-            string strReturnString = System.Convert.ToString(number, 2);
+            // The binary text is padded to eight digits so that the fields keep their weight. Example:
+            // 0x35 is "00110101", giving 0x36. Example: 0x3F becomes 0x30, the carry dropped.
+            string strReturnString = System.Convert.ToString(number, 2).PadLeft(8, '0');
 
             //Объявляем переменную с использованием блока Try
             try
@@ -571,14 +571,14 @@ namespace Base
 
                 int _strHighRight = System.Convert.ToInt32(strHighRight, 2);
 
-                strLow = System.Convert.ToString(_strLow, 2);
+                strLow = System.Convert.ToString(_strLow, 2).PadLeft(4, '0');
                 if (strLow.Length > 4)
                 {
                     // Removing the leading character drops the carry, so a low field of 1111 wraps
                     // to 0000.
                     strLow = strLow.Remove(0, 1);
                 }
-                strHigh = System.Convert.ToString(_strHigh, 2);
+                strHigh = System.Convert.ToString(_strHigh, 2).PadLeft(2, '0');
                 strHighRight = System.Convert.ToString(_strHighRight, 2);
 
                 strReturn = strHighRight + strHigh + strLow;
@@ -655,11 +655,10 @@ namespace Base
         /// <returns>Целое число равное индексу ячейки лога.</returns>
         public int GetSizePaket(ItemsLog item)
         {
-            // The low part's binary text is not padded to eight digits. The join therefore equals
-            // higt*256+low only when low is 128 or more. Example: higt 1 and low 44 give
-            // "1"+"101100" = 108.
+            // The low part is padded to eight binary digits, so the join equals higt*256+low.
+            // Example: higt 1 and low 44 give "1"+"00101100" = 300.
             string strHigth = System.Convert.ToString(item.higt, 2);
-            string strLow = System.Convert.ToString(item.low, 2);
+            string strLow = System.Convert.ToString(item.low, 2).PadLeft(8, '0');
 
             int nGetIndex = 0;
             //Объявляем переменную с использованием блока Try
