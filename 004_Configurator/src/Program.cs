@@ -1,19 +1,26 @@
 using System;
 using System.Windows.Forms;
+using Base;
 
 namespace Configurator
 {
     static class Program
     {
         /// <summary>
-        /// Точка входа программы: создаёт главное окно и запускает его
+        /// Точка входа программы: семейство устройств - первый аргумент (имя TypeDeviceGM),
+        /// без аргумента - GMV2Grand
         /// </summary>
         [STAThread]
         static void Main(string[] args)
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new FormMain());
+            TypeDeviceGM typeDevice = TypeDeviceGM.GMV2Grand;
+            if (args.Length > 0)
+            {
+                typeDevice = (TypeDeviceGM)Enum.Parse(typeof(TypeDeviceGM), args[0]);
+            }
+            Application.Run(new FormMain(typeDevice));
         }
     }
 }
