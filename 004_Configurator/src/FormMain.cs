@@ -84,7 +84,28 @@ namespace Configurator
             m_Config.SetFullSizeDialog(this);
             m_Config.ReadSizeSpliter(ref m_Split);
             SetVisibleMenu();
+            InitConfigFile();
+            InitDataFile();
+            InitPost();
+            InitUpdateCheck();
         }
+
+        /// <summary>
+        /// Открытие и сохранение конфигурации и настроек SMS, изменения ячеек
+        /// </summary>
+        partial void InitConfigFile();
+        /// <summary>
+        /// Загрузка данных, записанных с прибора
+        /// </summary>
+        partial void InitDataFile();
+        /// <summary>
+        /// Система POST: бинарный файл конфигурации и план
+        /// </summary>
+        partial void InitPost();
+        /// <summary>
+        /// Проверка обновлений по списку обновлений
+        /// </summary>
+        partial void InitUpdateCheck();
 
         private void InitializeComponent()
         {
