@@ -102,6 +102,7 @@ namespace Base
                             break;
                     }
                 }
+                reader.Close();
                 return programm;
             }
             catch (Exception exc)
