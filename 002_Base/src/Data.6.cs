@@ -428,8 +428,8 @@ namespace Base
                 try
                 {
                     // Shows the first SetPoint of 30 items and hides the rest. The item is a
-                    // column for the SH type grids and a row (shifted by 10, 12 or 8) for the
-                    // others. The grid must have that many rows or columns. Otherwise the
+                    // column for the SH type grids and a row (shifted by the Grand relay or key
+                    // zone offset, or 8) for the others. The grid must have that many rows or columns. Otherwise the
                     // exception is logged and the remaining items keep their old state.
                     for (int i = 0; i < 30; i++)
                     {
@@ -447,10 +447,10 @@ namespace Base
                             DataForChange.Rows[i].Visible = (bool)bVisible;
                         else if (DataGride == NumberDataGride.eChoseRelay)
                         {
-                            DataForChange.Rows[10 + i].Visible = (bool)bVisible;
+                            DataForChange.Rows[State.usOffsetForShReleayGM + i].Visible = (bool)bVisible;
                         }
                         else if (DataGride == NumberDataGride.eChoseKey)
-                            DataForChange.Rows[12 + i].Visible = (bool)bVisible;
+                            DataForChange.Rows[State.usOffsetForShKeyGM + i].Visible = (bool)bVisible;
                         else if (DataGride == NumberDataGride.eChosePortAccess)
                             DataForChange.Rows[8 + i].Visible = (bool)bVisible;
                     }

@@ -139,6 +139,7 @@ namespace Base
             }
             else if (Typ == TypeDeviceGM.GM125)
             {
+                Time = new List<string>();
                 DescriptionDevice = new DescriptionTypDevice();
                 byArrayTypeDeviceInputLine125 = new TypeDeviceInputLineGM125[30];
                 byArrayTypeRelay = new TypeRelayDevice[90];
