@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Base;
+
+namespace Configurator
+{
+    /// <summary>
+    /// Загрузка данных, записанных с прибора: заголовок файла и ответы прибора, разобранные в гриды
+    /// </summary>
+    public partial class FormMain
+    {
+        /// <summary>
+        /// Тип прибора и версии из заголовка загруженного файла (под деревом разделов)
+        /// </summary>
+        public Label m_LabelDataFile = new Label();
+
+        partial void InitDataFile()
+        {
+            // У Апц нет модели устройства, ответы разбирать нечем
+            ToolStripMenuItem item = new ToolStripMenuItem("Загрузить данные прибора…");
+            item.Enabled = m_ReadData != null;
+            item.Click += delegate { OpenDataFile(); };
+            m_MenuFile.DropDownItems.Add(item);
+
+            m_LabelDataFile.Dock = DockStyle.Bottom;
+            m_LabelDataFile.Height = 48;
+            m_Split.Panel1.Controls.Add(m_LabelDataFile);
+        }
+
+        private void OpenDataFile()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Filter = "Данные прибора (*.txt)|*.txt|Все файлы (*.*)|*.*";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    LoadDataFile(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Прочитать файл записанных ответов прибора и разобрать каждый ответ в гриды окна.
+        /// Ответ с неверной контрольной суммой отбрасывается (GetData), следующие разбираются.
+        /// Ответы конфигурации разбираются, как при чтении конфигурации: запрошенный блок -
+        /// блок ответа (байт 6)
+        /// </summary>
+        public void LoadDataFile(string strPath)
+        {
+            if (m_ReadData == null) return;
+            // Заголовок - только из этого файла: без него читатель записей не берет
+            InfoAboutDeviceFromFile.strTypeDevice = string.Empty;
+            InfoAboutDeviceFromFile.strVersionSoft = string.Empty;
+            InfoAboutDeviceFromFile.strRevisionSoft = string.Empty;
+            InfoAboutDeviceFromFile.strVersionHard = string.Empty;
+            InfoAboutDeviceFromFile.strRevisionHard = string.Empty;
+            List<DataFromFile> listData = new List<DataFromFile>();
+            try
+            {
+                new CReadWriteFile(strPath).ReadTextFile(ref listData);
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex, true);
+            }
+            m_LabelDataFile.Text = "Прибор: " + InfoAboutDeviceFromFile.strTypeDevice + Environment.NewLine +
+                "ПО: " + InfoAboutDeviceFromFile.strVersionSoft + "." + InfoAboutDeviceFromFile.strRevisionSoft + Environment.NewLine +
+                "Плата: " + InfoAboutDeviceFromFile.strVersionHard + "." + InfoAboutDeviceFromFile.strRevisionHard;
+
+            // Файл - отдельный сеанс обмена: счетчики записей и флаги с начала
+            State.ResetDefaultState(m_TypeDevice);
+            State.bLoadConfig = true;
+            foreach (DataFromFile data in listData)
+            {
+                try
+                {
+                    byte[] byData = new byte[data.strInfo.Length / 2];
+                    for (int index = 0; index < byData.Length; index++)
+                    {
+                        byData[index] = Convert.ToByte(data.strInfo.Substring(2 * index, 2), 16);
+                    }
+                    if (byData.Length > 6 && byData[5] == 0x8D)
+                    {
+                        State.nNumberSh = byData[6];
+                    }
+                    if (m_TypeDevice == TypeDeviceGM.GM125)
+                    {
+                        m_ReadData.GetData125(byData, m_TypeDevice, m_ListDataGrid, m_InfoCountData);
+                    }
+                    else
+                    {
+                        m_ReadData.GetData(byData, m_TypeDevice, m_ListDataGrid, m_InfoCountData);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    CError.WriteErrorFile(ex, true);
+                }
+            }
+            State.bLoadConfig = false;
+        }
+    }
+}
