@@ -277,6 +277,7 @@ namespace Tests.ConfiguratorTests
                 Assert.EndsWith(" 1", strDebug[1]);
                 FormMainTests.AssertNoError();
             }
+            // Настройки программы статические: окно на обычных настройках возвращает режим пользователя
             FormMainTests.NewWindow(TypeDeviceGM.GMV2_PU).Dispose();
         }
     }
