@@ -15,6 +15,14 @@ namespace Base
         }
 
         /// <summary>
+        /// Весь ответ: тип, байт 7 и версии (байты 8..11); окно обновления прошивки их показывает
+        /// </summary>
+        public static InfoDevice GetInfoDevice()
+        {
+            return m_Info;
+        }
+
+        /// <summary>
         /// Количество ШС (байт 7 ответа)
         /// </summary>
         public static int GetCountSH()
