@@ -8,7 +8,7 @@ namespace Configurator
     {
         /// <summary>
         /// Точка входа программы: семейство устройств - первый аргумент (имя TypeDeviceGM),
-        /// без аргумента - GMV2Grand
+        /// без аргумента - GMV2Grand; GMV2_UpdateSoft открывает окно обновления прошивки
         /// </summary>
         [STAThread]
         static void Main(string[] args)
@@ -19,6 +19,11 @@ namespace Configurator
             if (args.Length > 0)
             {
                 typeDevice = (TypeDeviceGM)Enum.Parse(typeof(TypeDeviceGM), args[0]);
+            }
+            if (typeDevice == TypeDeviceGM.GMV2_UpdateSoft)
+            {
+                Application.Run(new FormUpdateSoft());
+                return;
             }
             Application.Run(new FormMain(typeDevice));
         }
