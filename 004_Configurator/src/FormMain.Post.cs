@@ -160,7 +160,6 @@ namespace Configurator
             {
                 m_GridShPost.Rows[index].HeaderCell.Value = (index + 1).ToString();
             }
-            // Флажок пишется в ШС сразу, без ухода из ячейки
             // Флажок пишется в ШС сразу: Mono меняет значение ячейки флажка лишь по окончании правки
             m_GridShPost.CellMouseUp += delegate(object sender, DataGridViewCellMouseEventArgs e)
             {
