@@ -531,9 +531,8 @@ namespace Base
                         }
                         else if (ji == 1)
                         {
-                            // For line 1, SetTypeDeviceInputLinePU is never called, so the check
-                            // that follows reads the type the line already had before these
-                            // defaults.
+                            // The check that follows reads the type line 1 already had before
+                            // these defaults; the line gets TypeDVA after it.
                             infoData.InitTypeKeyForDevice(ji, TypeDeviceInputLineGMPU.eNotUse);
                             infoData.InitTypeRelayForDevice(ji, TypeDeviceInputLineGMPU.eNotUse);
                             DataGridData.Rows[ji].Cells[0].Value = DescriptionTypDevice.NameTypeDevicePU[1];
@@ -548,6 +547,7 @@ namespace Base
                             }
                             // These calls run after the eNotUse calls above, so line 1 ends up
                             // with the TypeDVA types.
+                            infoData.SetTypeDeviceInputLinePU(ji, TypeDVA);
                             infoData.InitTypeKeyForDevice(ji, TypeDVA);
                             infoData.InitTypeRelayForDevice(ji, TypeDVA);
                         }
