@@ -1859,7 +1859,7 @@ namespace Base
                                 {
                                     ListDataGridLocal.Rows[7 + indexItem].Cells[indexRelay].Value = "0";
                                 }
-                                if (Convert.ToInt32(strconfig, 10) > 250)
+                                else if (Convert.ToInt32(strconfig, 10) > 250)
                                 {
                                     ListDataGridLocal.Rows[7 + indexItem].Cells[indexRelay].Value = "250";
                                 }
