@@ -152,13 +152,13 @@ namespace Configurator
             grid = AddGrid("Настройки для реле", 1, 35);
             AddRows(AddRows(AddRows(grid, 7, CellKind.Bool), 2, CellKind.Text), 8, CellKind.Bool);
             SetHeadersRelayKey(grid, "Реле");
-            SetRowHeaders(grid, 0, "Тип", "Не используется", "Охранное", "Тревога", "Пожарное", "Технологическое", "Неисправность", "Верхний уровень", "Задержка", "Значение");
+            SetRowHeaders(grid, 0, "Тип", "Не используется", "Внимание", "Пожарное", "Старт", "Пуск", "Неисправность", "Верхний уровень", "Задержка", "Значение");
 
             grid = AddGrid("Настройки для ключей", 1, 36);
             AddRows(grid, 24, CellKind.Bool);
             SetHeadersRelayKey(grid, "Ключ");
-            SetRowHeaders(grid, 0, m_strTypeKey);
-            SetRowHeaders(grid, 16, "Верхний уровень");
+            SetRowHeaders(grid, 0, "Тип", "Не используется", "Сирена пост.", "Сирена 5 мин", "Речевое сообщ.", "Речевое сообщ. 5 мин", "Внимание", "Пожарный",
+                          "Старт", "Пуск", "Автоматика откл.", "Уход", "Неприход", "Выход вар. 1", "Выход вар. 2", "Неисправность", "Верхний уровень");
 
             AddGridLog("Журнал", 6).Visible = CSettingProgramm.IsVisibleLogGMPU();
             CreateGridGSM(28);
@@ -193,18 +193,18 @@ namespace Configurator
 
             grid = AddGrid("Параметры ШС", 8, 30, CellKind.Bool);
             SetColumnHeaders(grid, "ШС");
-            SetRowHeaders(grid, 0, "Сирена", "Сирена: внутр.", "Сирена: нет", "Сирена: да", "БЛК", "БЛК: пожар", "БЛК: нет", "БЛК: да");
+            SetRowHeaders(grid, 0, "Сирена", "Сирена: внутр.", "Сирена: да", "Сирена: нет", "БЛК", "БЛК: пожар", "БЛК: да", "БЛК: нет");
 
             grid = AddGrid("Настройки для реле", 1, 35);
             AddRows(AddRows(AddRows(grid, 9, CellKind.Bool), 2, CellKind.Text), 30, CellKind.Bool);
             SetHeadersRelayKey(grid, "Реле");
-            SetRowHeaders(grid, 0, "Тип", "Не используется", "Охранное", "Тревога", "Пожарное", "Технологическое", "Пуск", "Запуск", "Неисправность", "Верхний уровень", "Задержка", "Значение");
+            SetRowHeaders(grid, 0, "Тип", "Не используется", "Охранное", "Тревога", "Пожарное", "Технологическое", "Внимание", "Старт", "Пуск", "Неисправность", "Задержка", "Значение");
 
             grid = AddGrid("Настройки для ключей", 1, 36);
             AddRows(grid, 46, CellKind.Bool);
             SetHeadersRelayKey(grid, "Ключ");
-            SetRowHeaders(grid, 0, m_strTypeKey);
-            SetRowHeaders(grid, 16, "Неисправность");
+            SetRowHeaders(grid, 0, "Тип", "Не используется", "Свет. тревога", "Сирена пост.", "Сирена 5 мин", "Выход вар. 1", "Выход вар. 2", "Речевое сообщ.",
+                          "Речевое сообщ. 5 мин", "Технологический", "Внимание", "Пожарный", "Старт", "Пуск", "Автоматика откл.", "Уход", "Неисправность");
 
             grid = AddGrid("Ключи Touch Memory", 8, 30, CellKind.Pass);
             SetColumnHeaders(grid, "ШС");
@@ -233,12 +233,16 @@ namespace Configurator
             SetColumnHeaders(grid, "Блок ");
             // Гриды 2..4 конфигурация и данные не используют
             AddGridHidden(3);
-            grid = AddGrid("Зоны назначенные на реле", 8, 90);
-            AddRows(grid, 30, CellKind.Bool);
+            // Строка 0 - тип, строки 1.. - выбор типа (GetType*ForDataGrid), потом зоны
+            grid = AddGrid("Зоны назначенные на реле", 1, 90);
+            AddRows(grid, 37, CellKind.Bool);
             SetColumnHeaders(grid, "Реле ");
-            grid = AddGrid("Зоны назначенные на ключи", 10, 120);
-            AddRows(grid, 30, CellKind.Bool);
+            SetRowHeaders(grid, 0, "Тип", "Не используется", "Охранное", "Тревога", "Пожарное", "Неисправность");
+            grid = AddGrid("Зоны назначенные на ключи", 1, 120);
+            AddRows(grid, 39, CellKind.Bool);
             SetColumnHeaders(grid, "Ключ ");
+            SetRowHeaders(grid, 0, "Тип", "Не используется", "Свет. тревога", "Сирена 5 мин", "Сирена пост.", "Выход вар. 1", "Выход вар. 2", "Речевое сообщ.",
+                          "Речевое сообщ. 5 мин", "Неисправность");
         }
 
         private void CreateGridsApc()
