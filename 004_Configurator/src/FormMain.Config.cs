@@ -63,17 +63,24 @@ namespace Configurator
             }
             foreach (DataGridView grid in m_ListDataGrid)
             {
-                grid.CurrentCellDirtyStateChanged += delegate(object sender, EventArgs e)
-                {
-                    DataGridView gridDirty = (DataGridView)sender;
-                    if (gridDirty.IsCurrentCellDirty && gridDirty.CurrentCell is DataGridViewCheckBoxCell)
-                    {
-                        gridDirty.CommitEdit(DataGridViewDataErrorContexts.Commit);
-                    }
-                };
+                // Mono не сообщает CurrentCellDirtyStateChanged для флажка, только CellContentClick
+                grid.CurrentCellDirtyStateChanged += CommitCheckBox;
+                grid.CellContentClick += CommitCheckBox;
                 grid.CellValueChanged += OnConfigCellChanged;
             }
             ShowModel();
+        }
+
+        /// <summary>
+        /// Флажок передает изменение сразу, не дожидаясь ухода из ячейки
+        /// </summary>
+        private static void CommitCheckBox(object sender, EventArgs e)
+        {
+            DataGridView grid = (DataGridView)sender;
+            if (grid.CurrentCell is DataGridViewCheckBoxCell)
+            {
+                grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            }
         }
 
         private void AddMenuFile(string strText, bool bSave, Action<string> action)
@@ -609,6 +616,13 @@ namespace Configurator
                         m_ReadData.SetTypeSH(nColumn, aType[nType]);
                         grid.Rows[0].Cells[nColumn].Value = m_ReadData.GetTypeSHTextReduction(nColumn);
                         grid.Rows[0].Cells[nColumn].Style.BackColor = m_ReadData.GetColorSH(nType);
+                        // Строки зон в гридах разделов, реле, ключей, портов и клавиатур, как их называет чтение
+                        string strHeader = "ШС" + (nColumn + 1).ToString() + " " + m_ReadData.GetTypeSHText(nColumn);
+                        m_ListDataGrid[3].Rows[nColumn].HeaderCell.Value = strHeader;
+                        m_ListDataGrid[4].Rows[State.usOffsetForShReleayGM + nColumn].HeaderCell.Value = strHeader;
+                        m_ListDataGrid[5].Rows[State.usOffsetForShKeyGM + nColumn].HeaderCell.Value = strHeader;
+                        m_ListDataGrid[7].Rows[8 + nColumn].HeaderCell.Value = strHeader;
+                        m_ListDataGrid[9].Rows[nColumn].HeaderCell.Value = strHeader;
                     }
                 }
                 else if (nRow >= 16 && nRow <= 18)
