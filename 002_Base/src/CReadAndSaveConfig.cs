@@ -1381,6 +1381,7 @@ namespace Base
                             ini.WriteString(strGroupConfig, strItemConfig, strconfig);
                         }
                     }
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else
                 {
