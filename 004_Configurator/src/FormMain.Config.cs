@@ -45,8 +45,6 @@ namespace Configurator
             {
                 return;
             }
-            // Ключи ШС Апц в файле: по версии программы, которая пишет файл
-            m_Config.SetVersionProgram(CSettingProgramm.GetVersionProgramm());
             AddMenuFile("Открыть конфигурацию…", false, OpenConfig);
             AddMenuFile("Сохранить конфигурацию…", true, SaveConfig);
             if (m_DataGridSMS != null)
@@ -117,6 +115,8 @@ namespace Configurator
             {
                 m_Config.PathIniFile(strPath);
                 m_Config.SaveIniFileVersion(CSettingProgramm.GetVersionProgramm());
+                // Ключи ШС Апц в файле - по версии программы, которая пишет файл
+                m_Config.SetVersionProgram(CSettingProgramm.GetVersionProgramm());
                 m_Config.SaveIniFileConfigDevice(m_ListDataGrid, m_TypeDevice, ref m_ReadData);
             }
             finally
