@@ -1381,6 +1381,7 @@ namespace Base
                             ini.WriteString(strGroupConfig, strItemConfig, strconfig);
                         }
                     }
+                    cls_SystemInterfice.DialogForm(NewDlgProgress, WinSystem.SystemInterfice.StatusDialog.eClose, "", null, null, null);
                 }
                 else
                 {
@@ -1859,7 +1860,7 @@ namespace Base
                                 {
                                     ListDataGridLocal.Rows[7 + indexItem].Cells[indexRelay].Value = "0";
                                 }
-                                if (Convert.ToInt32(strconfig, 10) > 250)
+                                else if (Convert.ToInt32(strconfig, 10) > 250)
                                 {
                                     ListDataGridLocal.Rows[7 + indexItem].Cells[indexRelay].Value = "250";
                                 }
