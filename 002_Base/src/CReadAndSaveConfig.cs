@@ -4150,10 +4150,11 @@ namespace Base
                                 hs.Number27 = statesSH[27];
                                 hs.Number28 = statesSH[28];
                                 hs.Number29 = statesSH[29];
+                                hs.IsChanged = true;
                             }
                             hsEdit.SetupControls(hs);
                             ListDataGrid.Rows[indexTelefon].Cells[indexItem].Value = hs;
-                            ListDataGrid.UpdateCellValue(indexTelefon, indexItem);
+                            ListDataGrid.UpdateCellValue(indexItem, indexTelefon);
                         }
                     }
                 }

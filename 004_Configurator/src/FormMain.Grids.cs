@@ -280,7 +280,11 @@ namespace Configurator
 
             m_DataGridSMS = CreateGridSMS();
             m_TextLimit = new ToolStripTextBox();
-            ToolStrip stripLimit = new ToolStrip(new ToolStripLabel("Ограничение:"), m_TextLimit);
+            // Mono сжимает пустое поле до нулевой ширины
+            m_TextLimit.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
+            ToolStrip stripLimit = new ToolStrip();
+            stripLimit.Items.Add(new ToolStripLabel("Ограничение:"));
+            stripLimit.Items.Add(m_TextLimit);
             Panel panel = new Panel();
             panel.Dock = DockStyle.Fill;
             panel.Controls.Add(m_DataGridSMS);

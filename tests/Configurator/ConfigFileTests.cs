@@ -221,6 +221,7 @@ namespace Tests.ConfiguratorTests
                     form.SaveSMS(strPath);
                     formRead.OpenSMS(strPath);
                     AssertSameGrid(form.m_DataGridSMS, formRead.m_DataGridSMS, "SMS");
+                    Assert.Equal("Шлейфы заданы...", formRead.m_DataGridSMS.Rows[2].Cells[3].FormattedValue);
                     Assert.Equal("15", formRead.m_TextLimit.Text);
                     Assert.Equal("*11#", formRead.m_CodeState.GetRgs(4));
                     Assert.Equal("*21#", formRead.m_CodeState.GetRgsU(98));
