@@ -63,13 +63,7 @@ namespace Configurator
             grid.Columns[1].HeaderText = "Модуль реле";
             grid.Columns[2].HeaderText = "Номер";
 
-            grid = AddGrid("Устройства", 32, 1);
-            grid.Columns[0].HeaderText = "Устройство";
-            grid.Columns[0].Width = 160;
-            for (int index = 0; index < 32; index++)
-            {
-                grid.Rows[index].HeaderCell.Value = "Линия " + (index + 1).ToString();
-            }
+            CreateGridDevices("Устройства", "Устройство", 32, "Линия ", 1);
 
             grid = AddGrid("Параметры ШС", 1, 30);
             AddRows(AddRows(AddRows(AddRows(grid, 14, CellKind.Bool), 1, CellKind.Text), 3, CellKind.Bool), 3, CellKind.Text);
@@ -134,13 +128,7 @@ namespace Configurator
             DataGridView grid = AddGrid("Номер блока", 1, 1);
             grid.Columns[0].HeaderText = "Номер";
 
-            grid = AddGrid("Блоки в системе", 33, 1);
-            grid.Columns[0].HeaderText = "Блок";
-            grid.Columns[0].Width = 160;
-            for (int index = 0; index < 33; index++)
-            {
-                grid.Rows[index].HeaderCell.Value = "Блок " + index.ToString();
-            }
+            CreateGridDevices("Блоки в системе", "Блок", 33, "Блок ", 0);
 
             grid = AddGrid("Типы реле", 8, 1);
             grid.Columns[0].HeaderText = "Модуль реле";
@@ -175,21 +163,9 @@ namespace Configurator
         private void CreateGridsMag()
         {
             bool bV3 = m_TypeDevice == TypeDeviceGM.GMV3Mag;
-            DataGridView grid = AddGrid("Блоки внутренней линии", 32, 1);
-            grid.Columns[0].HeaderText = "Блок";
-            grid.Columns[0].Width = 160;
-            for (int index = 0; index < 32; index++)
-            {
-                grid.Rows[index].HeaderCell.Value = "Адрес " + (index + 1).ToString();
-            }
-
-            grid = AddGrid("Блоки внешней линии", 32, 1);
-            grid.Columns[0].HeaderText = "Блок";
-            grid.Columns[0].Width = 160;
-            for (int index = 0; index < 32; index++)
-            {
-                grid.Rows[index].HeaderCell.Value = "Адрес " + (index + 1).ToString();
-            }
+            CreateGridDevices("Блоки внутренней линии", "Блок", 32, "Адрес ", 1);
+            CreateGridDevices("Блоки внешней линии", "Блок", 32, "Адрес ", 1);
+            DataGridView grid;
 
             grid = AddGrid("Параметры ШС", 8, 30, CellKind.Bool);
             SetColumnHeaders(grid, "ШС");
@@ -311,6 +287,20 @@ namespace Configurator
             for (int index = 4; index < nRows; index++)
             {
                 grid.Rows[index].HeaderCell.Value = "Признак " + (index - 3).ToString();
+            }
+        }
+
+        /// <summary>
+        /// Грид блоков на линии: строка - адрес, столбец - название блока
+        /// </summary>
+        private void CreateGridDevices(string strTitle, string strColumn, int nRows, string strRow, int nFirst)
+        {
+            DataGridView grid = AddGrid(strTitle, nRows, 1);
+            grid.Columns[0].HeaderText = strColumn;
+            grid.Columns[0].Width = 160;
+            for (int index = 0; index < nRows; index++)
+            {
+                grid.Rows[index].HeaderCell.Value = strRow + (index + nFirst).ToString();
             }
         }
 
