@@ -49,6 +49,9 @@ namespace Configurator
         /// </summary>
         private static void SetHeadersRelayKey(DataGridView grid, string strName)
         {
+            // Заголовки в две-три строки: Mono сам высоту не подбирает
+            grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;
+            grid.ColumnHeadersHeight = 50;
             for (int index = 0; index < grid.ColumnCount; index++)
             {
                 grid.Columns[index].HeaderText = "Блок1\n" + strName + (index + 1).ToString();
