@@ -10,15 +10,19 @@ namespace Tests.ConfiguratorTests
 {
     public class FormMainTests
     {
+        private static bool m_bSettingsCopied;
+
         /// <summary>
         /// Окно на копии файла настроек, файл ошибок пуст
         /// </summary>
         internal static FormMain NewWindow(TypeDeviceGM typeDevice)
         {
             string strSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestSettings.ini");
-            if (!File.Exists(strSettings))
+            // Копия делается один раз за прогон: размер окна, сохранённый при закрытии, в ней остаётся
+            if (!m_bSettingsCopied || !File.Exists(strSettings))
             {
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurator.ini"), strSettings);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurator.ini"), strSettings, true);
+                m_bSettingsCopied = true;
             }
             FormMain.PathSettings = strSettings;
             File.Delete(CError.PathErrorFile);

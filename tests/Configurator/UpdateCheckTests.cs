@@ -32,6 +32,7 @@ namespace Tests.ConfiguratorTests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurator.ini"), strSettings);
             }
             CIniFiles ini = new CIniFiles(strSettings);
+            ini.WriteString("Version", "Number", "1.0.0.0");
             ini.WriteString("Setting", "UpdateSoft", "true");
             ini.WriteString("Setting", "GetFileUpdate", m_strList);
             FormMain.PathSettings = strSettings;
