@@ -45,17 +45,13 @@ namespace Configurator
         }
 
         /// <summary>
-        /// Столбцы реле или ключей одного блока: "Блок1\nРеле1" ... (разбирают UpdateSetting*)
+        /// Заголовки столбцов реле и ключей - в две-три строки ("Блок1\nРеле1", их пишет ShowModel):
+        /// Mono сам высоту не подбирает
         /// </summary>
-        private static void SetHeadersRelayKey(DataGridView grid, string strName)
+        private static void SetHeadersRelayKey(DataGridView grid)
         {
-            // Заголовки в две-три строки: Mono сам высоту не подбирает
             grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;
             grid.ColumnHeadersHeight = 50;
-            for (int index = 0; index < grid.ColumnCount; index++)
-            {
-                grid.Columns[index].HeaderText = "Блок1\n" + strName + (index + 1).ToString();
-            }
         }
 
         private void CreateGridsGrand()
@@ -83,13 +79,13 @@ namespace Configurator
 
             grid = AddGrid("Параметры реле", 1, 35);
             AddRows(AddRows(AddRows(grid, 8, CellKind.Bool), 2, CellKind.Text), 30, CellKind.Bool);
-            SetHeadersRelayKey(grid, "Реле");
+            SetHeadersRelayKey(grid);
             SetRowHeaders(grid, 0, m_strTypeRelay);
             SetRowHeaders(grid, 8, "Верхний уровень", "Задержка", "Значение");
 
             grid = AddGrid("Параметры эл. ключей", 1, 36);
             AddRows(grid, 43, CellKind.Bool);
-            SetHeadersRelayKey(grid, "Ключ");
+            SetHeadersRelayKey(grid);
             SetRowHeaders(grid, 0, m_strTypeKey);
             SetRowHeaders(grid, 13, "Верхний уровень");
 
@@ -142,12 +138,12 @@ namespace Configurator
 
             grid = AddGrid("Настройки для реле", 1, 35);
             AddRows(AddRows(AddRows(grid, 7, CellKind.Bool), 2, CellKind.Text), 8, CellKind.Bool);
-            SetHeadersRelayKey(grid, "Реле");
+            SetHeadersRelayKey(grid);
             SetRowHeaders(grid, 0, "Тип", "Не используется", "Внимание", "Пожарное", "Старт", "Пуск", "Неисправность", "Верхний уровень", "Задержка", "Значение");
 
             grid = AddGrid("Настройки для ключей", 1, 36);
             AddRows(grid, 24, CellKind.Bool);
-            SetHeadersRelayKey(grid, "Ключ");
+            SetHeadersRelayKey(grid);
             SetRowHeaders(grid, 0, "Тип", "Не используется", "Сирена пост.", "Сирена 5 мин", "Речевое сообщ.", "Речевое сообщ. 5 мин", "Внимание", "Пожарный",
                           "Старт", "Пуск", "Автоматика откл.", "Уход", "Неприход", "Выход вар. 1", "Выход вар. 2", "Неисправность", "Верхний уровень");
 
@@ -176,12 +172,12 @@ namespace Configurator
 
             grid = AddGrid("Настройки для реле", 1, 35);
             AddRows(AddRows(AddRows(grid, 9, CellKind.Bool), 2, CellKind.Text), 30, CellKind.Bool);
-            SetHeadersRelayKey(grid, "Реле");
+            SetHeadersRelayKey(grid);
             SetRowHeaders(grid, 0, "Тип", "Не используется", "Охранное", "Тревога", "Пожарное", "Технологическое", "Внимание", "Старт", "Пуск", "Неисправность", "Задержка", "Значение");
 
             grid = AddGrid("Настройки для ключей", 1, 36);
             AddRows(grid, 46, CellKind.Bool);
-            SetHeadersRelayKey(grid, "Ключ");
+            SetHeadersRelayKey(grid);
             SetRowHeaders(grid, 0, "Тип", "Не используется", "Свет. тревога", "Сирена пост.", "Сирена 5 мин", "Выход вар. 1", "Выход вар. 2", "Речевое сообщ.",
                           "Речевое сообщ. 5 мин", "Технологический", "Внимание", "Пожарный", "Старт", "Пуск", "Автоматика откл.", "Уход", "Неисправность");
 
