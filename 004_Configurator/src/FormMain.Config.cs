@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Base;
+using HSEditControl;
+using PassportEditControl;
+using TelefonEditControl;
 
 namespace Configurator
 {
@@ -109,6 +112,7 @@ namespace Configurator
         /// </summary>
         public void SaveConfig(string strPath)
         {
+            EndEditGrids();
             // Часть значений (125) пишется, только если они заданы: файл пишется заново
             File.Delete(strPath);
             try
@@ -139,6 +143,7 @@ namespace Configurator
                 {
                     m_InfoCountData[index] = 0;
                 }
+                ClearKeysPhonesLoops(m_ListDataGrid);
                 m_Config.PathIniFile(strPath);
                 m_Config.ReadIniFileVersion();
                 m_Config.ReadIniFileConfigDevice(m_ListDataGrid, m_TypeDevice, ref m_ReadData, ref m_InfoCountData);
@@ -157,6 +162,7 @@ namespace Configurator
 
         public void SaveSMS(string strPath)
         {
+            EndEditGrids();
             try
             {
                 m_Config.PathIniFile(strPath);
@@ -172,12 +178,54 @@ namespace Configurator
         {
             try
             {
+                ClearKeysPhonesLoops(new List<DataGridView> { m_DataGridSMS });
                 m_Config.PathIniFile(strPath);
                 m_Config.ReadIniFileConfigSMS(m_DataGridSMS, ref m_CodeState, ref m_TextLimit);
             }
             finally
             {
                 m_Config.PathIniFile(PathSettings);
+            }
+        }
+
+        /// <summary>
+        /// Незавершенная правка ячейки (флажок, текст без Enter) переходит в ячейку до сохранения или чтения
+        /// </summary>
+        private void EndEditGrids()
+        {
+            foreach (DataGridView grid in m_ListDataGrid)
+            {
+                grid.EndEdit();
+            }
+            if (m_DataGridSMS != null)
+            {
+                m_DataGridSMS.EndEdit();
+            }
+        }
+
+        /// <summary>
+        /// Чтение оставляет ключ, телефон и шлейфы, которые уже есть в ячейке, если в файле их нет,
+        /// и берет номер из прежнего: перед чтением они пусты, и показывается то, что в файле
+        /// </summary>
+        private void ClearKeysPhonesLoops(List<DataGridView> listGrid)
+        {
+            EndEditGrids();
+            foreach (DataGridView grid in listGrid)
+            {
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    foreach (DataGridViewCell cell in row.Cells)
+                    {
+                        if (cell is DataGridViewPassportCell || cell is DataGridViewTelefonCell)
+                        {
+                            cell.Value = null;
+                        }
+                        else if (cell is DataGridViewHSCell)
+                        {
+                            cell.Value = new HS();
+                        }
+                    }
+                }
             }
         }
 
