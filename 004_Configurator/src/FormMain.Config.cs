@@ -365,9 +365,15 @@ namespace Configurator
         {
             if (IsMag())
             {
-                // Число реле и ключей внутренней линии UpdateSetting*MAG считают заново
+                // Число реле и ключей внутренней линии, как его считают UpdateSetting*MAG при правке внутренней линии
                 State.nCountRelayOut = 0;
                 State.nCountKeyOut = 0;
+                for (int nSlot = 0; nSlot < 32; nSlot++)
+                {
+                    TypeDeviceInputLineGMMAG type = m_ReadData.GetTypeDeviceInputOutLineMAG(nSlot);
+                    State.nCountRelayOut += type == TypeDeviceInputLineGMMAG.eRelay ? 8 : 0;
+                    State.nCountKeyOut += type == TypeDeviceInputLineGMMAG.eKey ? 8 : 0;
+                }
             }
             List<int[]> list = ColumnsRelayKey(bRelay);
             for (int index = 0; index < grid.ColumnCount; index++)
