@@ -2673,7 +2673,7 @@ namespace Base
                 else if (State.TypeLine == TypeMAGLine.eExternalLine)
                 {
                         for (int k = 0; k < (Convert.ToInt32(strNumberDevice) - 1); k++)
-                            if (GetTypeDeviceInputInLineMAG(k) == TypeDeviceInputLineGMMAG.eRelay)
+                            if (GetTypeDeviceInputInLineMAG(k) == TypeDeviceInputLineGMMAG.eKey)
                                 nMissed += 8;
                         nMissed += State.nCountKeyOut;
                         nOffset = 32;
