@@ -616,28 +616,62 @@ namespace Configurator
         private bool ChangeDevice(int nGrid, DataGridView grid, int nRow, int nColumn)
         {
             string strText = Convert.ToString(grid.Rows[nRow].Cells[nColumn].Value);
-            if (IsGrand() && nGrid == 0 && nColumn == 1)
+            if (IsGrand() && nGrid == 0 && nColumn == 0)
             {
-                // Модуль реле основного блока (линия 32): реле модуля добавляются к трем реле блока
+                // Число зон: видимы столько зон, как после чтения конфигурации
+                int nCount;
+                if (int.TryParse(strText, out nCount) && nCount >= 0 && nCount <= 30)
+                {
+                    m_InfoCountData[0] = nCount;
+                    for (int index = 0; index < 30; index++)
+                    {
+                        m_ListDataGrid[2].Columns[index].Visible = index < nCount;
+                        m_ListDataGrid[3].Rows[index].Visible = index < nCount;
+                        m_ListDataGrid[4].Rows[State.usOffsetForShReleayGM + index].Visible = index < nCount;
+                        m_ListDataGrid[5].Rows[State.usOffsetForShKeyGM + index].Visible = index < nCount;
+                        m_ListDataGrid[6].Columns[index].Visible = index < nCount;
+                        m_ListDataGrid[7].Rows[8 + index].Visible = index < nCount;
+                        m_ListDataGrid[9].Rows[index].Visible = index < nCount;
+                    }
+                }
+                return false;
+            }
+            // Модуль реле основного блока Гранд (линия 32) или блока ПУ на линии 1..8: реле модуля добавляются к трем реле блока
+            if ((IsGrand() && nGrid == 0 && nColumn == 1) || (IsPU() && nGrid == 2))
+            {
                 TypeCommandRM command = TypeCommandRM.eDeleteRm;
                 TypeDeviceInputLineGMV2 typeMain = TypeDeviceInputLineGMV2.eBUPURIP;
+                TypeDeviceInputLineGMPU typePU = TypeDeviceInputLineGMPU.eBUPURIP;
                 if (strText == DescriptionTypDevice.NameRelayModule[0])
                 {
                     command = TypeCommandRM.eAddRM4;
                     typeMain = TypeDeviceInputLineGMV2.eBUPURIPRM;
+                    typePU = TypeDeviceInputLineGMPU.eBUPURIPRM;
                 }
                 else if (strText == DescriptionTypDevice.NameRelayModule[1])
                 {
                     command = TypeCommandRM.eAddRM8;
                     typeMain = TypeDeviceInputLineGMV2.eBUPURIPRM8;
+                    typePU = TypeDeviceInputLineGMPU.eBUPURIPRM8;
                 }
                 else if (strText == DescriptionTypDevice.NameRelayModule[2])
                 {
                     command = TypeCommandRM.eAddRM16;
                     typeMain = TypeDeviceInputLineGMV2.eBUPURIPRM16;
+                    typePU = TypeDeviceInputLineGMPU.eBUPURIPRM16;
                 }
-                m_ReadData.AddOrDeleteRMFromDevice(0, command, m_TypeDevice);
-                m_ReadData.SetTypeDeviceInputLine(32, typeMain);
+                if (IsGrand())
+                {
+                    m_ReadData.AddOrDeleteRMFromDevice(0, command, m_TypeDevice);
+                    m_ReadData.SetTypeDeviceInputLine(32, typeMain);
+                }
+                else if (Array.IndexOf(new[] { TypeDeviceInputLineGMPU.eBUPURIP, TypeDeviceInputLineGMPU.eBUPURIPRM, TypeDeviceInputLineGMPU.eBUPURIPRM8,
+                    TypeDeviceInputLineGMPU.eBUPURIPRM16 }, m_ReadData.GetTypeDeviceInputLinePU(nRow + 1)) >= 0)
+                {
+                    // Модуль реле - у блока с реле (как в ответе прибора)
+                    m_ReadData.AddOrDeleteRMFromDevice(nRow + 1, command, m_TypeDevice);
+                    m_ReadData.SetTypeDeviceInputLinePU(nRow + 1, typePU);
+                }
                 return true;
             }
             if (IsGrand() && nGrid == 1)
