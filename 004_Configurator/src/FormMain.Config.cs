@@ -724,7 +724,8 @@ namespace Configurator
                 }
                 return false;
             }
-            if (IsPU() && nGrid == 1)
+            // Строка 33 - блок 160 ответа прибора; в модели 32 линии
+            if (IsPU() && nGrid == 1 && nRow < 32)
             {
                 TypeDeviceInputLineGMPU[] aType = { TypeDeviceInputLineGMPU.eKeyBoard, TypeDeviceInputLineGMPU.eBUPURIP, TypeDeviceInputLineGMPU.eBUPU,
                     TypeDeviceInputLineGMPU.eKey, TypeDeviceInputLineGMPU.eRelay, TypeDeviceInputLineGMPU.eGSMModule, TypeDeviceInputLineGMPU.eCALAN };
