@@ -2678,12 +2678,12 @@ namespace Base
                             else if (strconfig == "eThermic")
                             {
                                 checksSensor.SetCheckSenser(indexSensor, TypeSensorGM125.eThermic);
-                                ListDataGridLocal.Rows[indexSensor].Cells[indexDevice].Value = description.NameSensor[1];
+                                ListDataGridLocal.Rows[indexSensor].Cells[indexDevice].Value = description.NameSensor[2];
                             }
                             else if (strconfig == "eManual")
                             {
                                 checksSensor.SetCheckSenser(indexSensor, TypeSensorGM125.eManual);
-                                ListDataGridLocal.Rows[indexSensor].Cells[indexDevice].Value = description.NameSensor[2];
+                                ListDataGridLocal.Rows[indexSensor].Cells[indexDevice].Value = description.NameSensor[1];
                             }
                             else if (strconfig == "eSMK")
                             {

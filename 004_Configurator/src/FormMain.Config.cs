@@ -772,7 +772,7 @@ namespace Configurator
             else if (m_TypeDevice == TypeDeviceGM.GM125 && nGrid == 1)
             {
                 // Датчики по именам NameSensor, как их показывает чтение конфигурации
-                TypeSensorGM125[] aType = { TypeSensorGM125.eSmoky, TypeSensorGM125.eThermic, TypeSensorGM125.eManual, TypeSensorGM125.eSMK,
+                TypeSensorGM125[] aType = { TypeSensorGM125.eSmoky, TypeSensorGM125.eManual, TypeSensorGM125.eThermic, TypeSensorGM125.eSMK,
                     TypeSensorGM125.eSecurity_Information, TypeSensorGM125.eSecurity_Sound };
                 int nName = Array.IndexOf(new DescriptionTypDevice().NameSensor, strText);
                 bool bValid;
