@@ -364,7 +364,8 @@ namespace Configurator
             grid.Columns[1].HeaderText = "Абонент";
             grid.Columns[2].HeaderText = "Вкл.";
             grid.Columns[3].HeaderText = "Шлейфы";
-            grid.Columns[3].Width = 250;
+            // Как редактор шлейфов HsEdit: 10 флажков по 40
+            grid.Columns[3].Width = 400;
             for (int index = 4; index < 11; index++)
             {
                 grid.Columns[index].HeaderText = "Признак " + (index - 3).ToString();
