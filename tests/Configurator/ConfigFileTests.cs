@@ -178,6 +178,10 @@ namespace Tests.ConfiguratorTests
             {
                 Set(edit, 0, 2, 0, "Блок Реле");
                 Set(edit, 1, 1, 0, "Блок Ключей");
+                // Первая правка после смены блоков - реле внешней линии: номер считается после реле внутренней
+                Set(edit, 1, 0, 0, "Блок Реле");
+                Assert.Equal("Блок1\nРеле12\nВнеш", edit.m_ListDataGrid[3].Columns[11].HeaderText);
+                Set(edit, 3, 5, 11, true);
                 Set(edit, 2, 3, 6, true);
                 Set(edit, 2, 6, 6, true);
                 Set(edit, 3, 4, 4, true);
@@ -194,7 +198,95 @@ namespace Tests.ConfiguratorTests
                 Assert.Equal(20u, form.m_ReadData.GetTypeRelayForDevice(2).Get(1).uDelay);
                 Assert.Equal(0, form.m_ReadData.GetTypeRelayForDevice(0).Get(0).CheckZone[0]);
                 Assert.Equal(0, form.m_ReadData.GetTypeKeyForDevice(33).Get(2).CheckZone[3]);
+                Assert.Equal(TypeRelayDevice.m_Technological, form.m_ReadData.GetTypeRelayForDevice(32).Get(0).Relay);
                 Assert.Equal("Блок2\nКлюч7\nВнеш", form.m_ListDataGrid[4].Columns[6].HeaderText);
+            }
+        }
+
+        [Fact]
+        public void EditPendingAtSaveIsSaved()
+        {
+            string strPath = Path.GetTempFileName();
+            try
+            {
+                using (FormMain form = NewWindow(TypeDeviceGM.GMApc))
+                {
+                    form.Show();
+                    DataGridView grid = form.m_ListDataGrid[3];
+                    form.m_TabControl.SelectedTab = (TabPage)grid.Parent;
+                    grid.CurrentCell = grid.Rows[0].Cells[1];
+                    grid.BeginEdit(false);
+                    grid.EditingControl.Text = "Склад";
+                    grid = form.m_ListDataGrid[1];
+                    form.m_TabControl.SelectedTab = (TabPage)grid.Parent;
+                    grid.CurrentCell = grid.Rows[15].Cells[2];
+                    grid.BeginEdit(false);
+                    ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = true;
+                    grid.NotifyCurrentCellDirty(true);
+                    form.SaveConfig(strPath);
+                    form.m_TabControl.SelectedTab = (TabPage)form.m_DataGridSMS.Parent.Parent;
+                    form.m_DataGridSMS.CurrentCell = form.m_DataGridSMS.Rows[1].Cells[1];
+                    form.m_DataGridSMS.BeginEdit(false);
+                    form.m_DataGridSMS.EditingControl.Text = "Охрана";
+                    form.SaveSMS(strPath + ".sms");
+                }
+                using (FormMain form = NewWindow(TypeDeviceGM.GMApc))
+                {
+                    form.OpenConfig(strPath);
+                    form.OpenSMS(strPath + ".sms");
+                    Assert.Equal("Склад", form.m_ListDataGrid[3].Rows[0].Cells[1].Value);
+                    Assert.Equal(true, form.m_ListDataGrid[1].Rows[15].Cells[2].Value);
+                    Assert.Equal("Охрана", form.m_DataGridSMS.Rows[1].Cells[1].Value);
+                }
+            }
+            finally
+            {
+                File.Delete(strPath);
+                File.Delete(strPath + ".sms");
+            }
+        }
+
+        [Fact]
+        public void SecondFileOpenedShowsItsOwnKeysPhonesAndLoops()
+        {
+            string strPath = Path.GetTempFileName();
+            try
+            {
+                using (FormMain form = NewWindow(TypeDeviceGM.GMV2Grand))
+                using (FormMain formRead = NewWindow(TypeDeviceGM.GMV2Grand))
+                {
+                    Set(form, 6, 0, 0, new Passport("01-02-03-04-05-06"));
+                    Set(form, 6, 1, 0, new Passport("0A-0B-0C-0D-0E-0F"));
+                    Set(form, 1, 2, 0, "Блок Автодозвона");
+                Set(form, 10, 0, 0, new Telefon("89001234567"));
+                    form.SaveConfig(strPath);
+                    formRead.OpenConfig(strPath);
+                    Set(form, 6, 0, 0, new Passport("11-12-13-14-15-16"));
+                    Set(form, 6, 1, 0, null);
+                    Set(form, 10, 0, 0, new Telefon("89007654321"));
+                    form.SaveConfig(strPath);
+                    formRead.OpenConfig(strPath);
+                    Assert.Equal("11-12-13-14-15-16", Text(formRead.m_ListDataGrid[6].Rows[0].Cells[0].Value));
+                    Assert.Equal(string.Empty, Text(formRead.m_ListDataGrid[6].Rows[1].Cells[0].Value));
+                    Assert.Equal(Text(form.m_ListDataGrid[10].Rows[0].Cells[0].Value), Text(formRead.m_ListDataGrid[10].Rows[0].Cells[0].Value));
+                }
+                using (FormMain form = NewWindow(TypeDeviceGM.GMApcV2))
+                {
+                    HS hs = new HS();
+                    hs.Number1 = "true";
+                    form.m_DataGridSMS.Rows[0].Cells[3].Value = hs;
+                    form.SaveSMS(strPath);
+                    form.m_DataGridSMS.Rows[0].Cells[3].Value = new HS();
+                    form.m_DataGridSMS.Rows[3].Cells[3].Value = hs;
+                    form.OpenSMS(strPath);
+                    Assert.Equal("true", ((HS)form.m_DataGridSMS.Rows[0].Cells[3].Value).Number1);
+                    Assert.NotEqual("true", ((HS)form.m_DataGridSMS.Rows[3].Cells[3].Value).Number1);
+                    FormMainTests.AssertNoError();
+                }
+            }
+            finally
+            {
+                File.Delete(strPath);
             }
         }
 
