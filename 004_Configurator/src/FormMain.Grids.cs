@@ -10,6 +10,11 @@ namespace Configurator
     {
         private static readonly string[] m_strTypeRelay = { "Тип", "Не используется", "Охранное", "Тревога", "Пожарное", "Внимание", "Технологическое", "Неисправность" };
         private static readonly string[] m_strTypeKey = { "Тип", "Не используется", "Свет. тревога", "Сирена 5 мин", "Сирена пост.", "Выход вар. 1", "Выход вар. 2", "Речевое сообщ.", "Речевое сообщ. 5 мин", "Технологический", "Пожарный", "Внимание", "Неисправность" };
+        // Заголовки журналов - в порядке ячеек, которые пишет Data: AddRow (Гранд), AddRowPu, AddRowMAG, AddRowPost (POST, журнал, 125)
+        private static readonly string[] m_strLogGrand = { "Дата", "Время", "Шлейф", "Событие", "Описание", "Прибор" };
+        private static readonly string[] m_strLogPU = { "Дата", "Время", "Событие", "Прибор", "Описание" };
+        private static readonly string[] m_strLogMag = { "№", "Дата", "Время", "Событие", "Описание", "Прибор", "Шлейф" };
+        private static readonly string[] m_strLogPost = { "Дата", "Время", "Событие", "Описание", "Шлейф", "Датчик" };
 
         private void CreateGrids()
         {
@@ -35,8 +40,8 @@ namespace Configurator
                     CreateGridsApc();
                     break;
                 case TypeDeviceGM.GMPOST:
-                    AddGridLog("Журнал", 6);
-                    AddGridLog("Журнал прибора", 6);
+                    AddGridLog("Журнал", m_strLogPost);
+                    AddGridLog("Журнал прибора", m_strLogPost);
                     break;
                 case TypeDeviceGM.GMLog:
                     CreateGridsLog();
@@ -113,7 +118,7 @@ namespace Configurator
 
             CreateGridGSM(bV3 ? 72 + State.m_nOffsetCountSettingGSMV3 : 72);
             CreateGridGSMExtern(33 + (bV3 ? State.m_nOffsetIndexDeviseGSMV3 : 0));
-            AddGridLog("Журнал", 6).Visible = CSettingProgramm.IsVisibleLogGM();
+            AddGridLog("Журнал", m_strLogGrand).Visible = CSettingProgramm.IsVisibleLogGM();
             if (bV3)
             {
                 CreateGridNames("Имена ШС", 31);
@@ -147,7 +152,7 @@ namespace Configurator
             SetRowHeaders(grid, 0, "Тип", "Не используется", "Сирена пост.", "Сирена 5 мин", "Речевое сообщ.", "Речевое сообщ. 5 мин", "Внимание", "Пожарный",
                           "Старт", "Пуск", "Автоматика откл.", "Уход", "Неприход", "Выход вар. 1", "Выход вар. 2", "Неисправность", "Верхний уровень");
 
-            AddGridLog("Журнал", 6).Visible = CSettingProgramm.IsVisibleLogGMPU();
+            AddGridLog("Журнал", m_strLogPU).Visible = CSettingProgramm.IsVisibleLogGMPU();
             CreateGridGSM(28);
             CreateGridGSMExtern(33);
             if (bV3)
@@ -189,7 +194,7 @@ namespace Configurator
 
             CreateGridGSM(bV3 ? 43 : 41);
             CreateGridGSMExtern(33);
-            AddGridLog("Журнал", 7).Visible = CSettingProgramm.IsVisibleLogGMMAG();
+            AddGridLog("Журнал", m_strLogMag).Visible = CSettingProgramm.IsVisibleLogGMMAG();
             if (bV3)
             {
                 grid = AddGrid("Разделы", 30, 4, CellKind.Bool);
@@ -269,7 +274,7 @@ namespace Configurator
 
         private void CreateGridsLog()
         {
-            AddGridLog("Журнал", 6);
+            AddGridLog("Журнал", m_strLogPost);
             // Гриды 1..12 данные журнала не заполняют (ответ 0x9F скрывает 6, 9 и 12)
             AddGridHidden(12);
         }

@@ -283,13 +283,13 @@ namespace Configurator
         }
 
         /// <summary>
-        /// Грид журнала: строки добавляются сверху, поэтому строка новой записи остаётся
+        /// Грид журнала: строки добавляются сверху, поэтому строка новой записи остаётся;
+        /// по столбцу на заголовок
         /// </summary>
-        public DataGridView AddGridLog(string strTitle, int nColumns)
+        public DataGridView AddGridLog(string strTitle, string[] strHeader)
         {
-            DataGridView grid = AddGrid(strTitle, 0, nColumns);
-            string[] strHeader = { "Дата", "Время", "Шлейф", "Событие", "Описание", "Прибор", "Линия" };
-            for (int index = 0; index < nColumns && index < strHeader.Length; index++)
+            DataGridView grid = AddGrid(strTitle, 0, strHeader.Length);
+            for (int index = 0; index < strHeader.Length; index++)
             {
                 grid.Columns[index].HeaderText = strHeader[index];
                 grid.Columns[index].Width = 110;
