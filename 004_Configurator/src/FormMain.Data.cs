@@ -86,7 +86,8 @@ namespace Configurator
                     }
                     if (m_TypeDevice == TypeDeviceGM.GM125)
                     {
-                        m_ReadData.GetData125(byData, m_TypeDevice, m_ListDataGrid, m_InfoCountData);
+                        // Записи журнала (0x86) DATA пишет в первый грид списка - в грид журнала
+                        m_ReadData.GetData125(byData, m_TypeDevice, m_ListGridLog, m_InfoCountData);
                     }
                     else
                     {

@@ -223,6 +223,7 @@ namespace Configurator
             SetColumnHeaders(grid, "Ключ ");
             SetRowHeaders(grid, 0, "Тип", "Не используется", "Свет. тревога", "Сирена 5 мин", "Сирена пост.", "Выход вар. 1", "Выход вар. 2", "Речевое сообщ.",
                           "Речевое сообщ. 5 мин", "Неисправность");
+            AddGridLog("Журнал", m_strLogPost);
         }
 
         private void CreateGridsApc()

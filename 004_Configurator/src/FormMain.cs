@@ -29,6 +29,10 @@ namespace Configurator
         public List<DataGridView> m_ListDataGrid = new List<DataGridView>();
         public List<int> m_InfoCountData = new List<int>();
         /// <summary>
+        /// Гриды журнала окна (их создает AddGridLog)
+        /// </summary>
+        public List<DataGridView> m_ListGridLog = new List<DataGridView>();
+        /// <summary>
         /// Модель устройства; у Апц ветки в Data нет, и её нет
         /// </summary>
         public ReadData m_ReadData;
@@ -295,6 +299,7 @@ namespace Configurator
                 grid.Columns[index].Width = 110;
             }
             grid.AllowUserToAddRows = true;
+            m_ListGridLog.Add(grid);
             return grid;
         }
 

@@ -198,7 +198,7 @@ namespace Tests.ConfiguratorTests
         }
 
         [Fact]
-        public void Grand125FileAddsItsLogRecordsToTheFirstGrid()
+        public void Grand125FileShowsItsLogRecordInTheLogTab()
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GM125))
             {
@@ -212,8 +212,12 @@ namespace Tests.ConfiguratorTests
 
                 form.LoadDataFile(strPath);
 
-                Assert.Equal(31, form.m_ListDataGrid[0].RowCount);
-                Assert.Equal(m_Time1.ToString("dd.MM.yyyy"), form.m_ListDataGrid[0].Rows[0].Cells[0].Value);
+                Assert.Equal(30, form.m_ListDataGrid[0].RowCount);
+                DataGridView log = form.m_ListDataGrid[7];
+                Assert.Equal("Журнал", log.Parent.Text);
+                Assert.Equal(2, log.RowCount);
+                AssertLogTime(log.Rows[0], 0, m_Time1);
+                Assert.Equal("Событие 5 03", log.Rows[0].Cells[2].Value);
                 FormMainTests.AssertNoError();
             }
         }

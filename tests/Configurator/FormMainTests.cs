@@ -74,7 +74,7 @@ namespace Tests.ConfiguratorTests
             TypeDeviceGM[] families = { TypeDeviceGM.GMV3Grand, TypeDeviceGM.GMApc, TypeDeviceGM.GMApcV2, TypeDeviceGM.GM125,
                                         TypeDeviceGM.GMV2_PU, TypeDeviceGM.GMV3_PU, TypeDeviceGM.GMV2Mag, TypeDeviceGM.GMV3Mag,
                                         TypeDeviceGM.GMPOST, TypeDeviceGM.GMLog };
-            int[] counts = { 14, 6, 6, 7, 9, 11, 10, 12, 2, 13 };
+            int[] counts = { 14, 6, 6, 8, 9, 11, 10, 12, 2, 13 };
             for (int index = 0; index < families.Length; index++)
             {
                 using (FormMain form = NewWindow(families[index]))
