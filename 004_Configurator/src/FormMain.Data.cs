@@ -68,8 +68,12 @@ namespace Configurator
                 "ПО: " + InfoAboutDeviceFromFile.strVersionSoft + "." + InfoAboutDeviceFromFile.strRevisionSoft + Environment.NewLine +
                 "Плата: " + InfoAboutDeviceFromFile.strVersionHard + "." + InfoAboutDeviceFromFile.strRevisionHard;
 
-            // Файл - отдельный сеанс обмена: счетчики записей и флаги с начала
+            // Файл - отдельный сеанс обмена: счетчики записей и флаги с начала, журнал пустой
             State.ResetDefaultState(m_TypeDevice);
+            foreach (DataGridView grid in m_ListGridLog)
+            {
+                grid.Rows.Clear();
+            }
             State.bLoadConfig = true;
             foreach (DataFromFile data in listData)
             {
