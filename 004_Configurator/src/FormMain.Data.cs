@@ -44,7 +44,8 @@ namespace Configurator
         /// Прочитать файл записанных ответов прибора и разобрать каждый ответ в гриды окна.
         /// Ответ с неверной контрольной суммой отбрасывается (GetData), следующие разбираются.
         /// Ответы конфигурации разбираются, как при чтении конфигурации: запрошенный блок -
-        /// блок ответа (байт 6)
+        /// блок ответа (байт 6); ответы ключей ТМ - как при чтении ключей: запрошенные ШС и
+        /// ключ - из ответа (байты 6 и 7)
         /// </summary>
         public void LoadDataFile(string strPath)
         {
@@ -87,6 +88,11 @@ namespace Configurator
                     if (byData.Length > 6 && byData[5] == 0x8D)
                     {
                         State.nNumberSh = byData[6];
+                    }
+                    if (byData.Length > 7 && byData[5] == 0x9C)
+                    {
+                        State.nNumberSh = byData[6];
+                        State.nNumberImemTM = byData[7];
                     }
                     if (m_TypeDevice == TypeDeviceGM.GM125)
                     {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Base;
 using Configurator;
+using PassportEditControl;
 using Xunit;
 
 namespace Tests.ConfiguratorTests
@@ -128,6 +129,21 @@ namespace Tests.ConfiguratorTests
                 Assert.Equal("Не используется", form.m_ListDataGrid[0].Rows[0].Cells[1].Value);
                 Assert.Equal(16, form.m_InfoCountData[0]);
                 Assert.Equal("Событие 503", form.m_ListDataGrid[12].Rows[0].Cells[3].Value);
+                FormMainTests.AssertNoError();
+            }
+        }
+
+        [Fact]
+        public void KeyReplyShowsTheKeyInTheTouchMemoryGrid()
+        {
+            using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMV2Grand))
+            {
+                // Ответ ключа ТМ 0x9C: байт 6 - ШС, 7 - номер ключа, 9..14 - ключ с младшего байта
+                string strPath = WriteDataFile("GMV2Grand", Reply(0x9C, 5, 2, 0, 0x01, 0x02, 0x03, 0x04, 0x05, 0x0A));
+
+                form.LoadDataFile(strPath);
+
+                Assert.Equal("0A-05-04-03-02-01", ((Passport)form.m_ListDataGrid[6].Rows[1].Cells[4].Value).Number);
                 FormMainTests.AssertNoError();
             }
         }
