@@ -101,7 +101,10 @@ namespace Configurator
                     }
                     else
                     {
-                        m_ReadData.GetData(byData, m_TypeDevice, m_ListDataGrid, m_InfoCountData);
+                        // Журнал: записи после опознания разбирает ветка того вида, который опознание
+                        // задало (State.TypeDev); новое опознание (0x9F) - снова ветка журнала
+                        bool bLogDevice = m_TypeDevice == TypeDeviceGM.GMLog && State.TypeDev != TypeDeviceGM.Unidentified && byData[5] != 0x9F;
+                        m_ReadData.GetData(byData, bLogDevice ? State.TypeDev : m_TypeDevice, m_ListDataGrid, m_InfoCountData);
                     }
                 }
                 catch (Exception ex)

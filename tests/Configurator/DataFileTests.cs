@@ -257,11 +257,11 @@ namespace Tests.ConfiguratorTests
         }
 
         [Fact]
-        public void LogFileIdentificationNamesTheDeviceAndSetsTheLogColumns()
+        public void LogFileIdentificationNamesTheDeviceSetsTheLogColumnsAndItsLogShows()
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMLog))
             {
-                string strPath = WriteDataFile("GMLog", Reply(0x9F, 0x10, 0, 5, 2, 3, 4));
+                string strPath = WriteDataFile("GMLog", Reply(0x9F, 0x10, 0, 5, 2, 3, 4), LogRecord(1, 5, 3, m_Time1));
 
                 form.LoadDataFile(strPath);
 
@@ -269,6 +269,10 @@ namespace Tests.ConfiguratorTests
                 Assert.False(form.m_ListDataGrid[12].Visible);
                 Assert.Equal(new[] { true, false, false, false, true, true }, form.m_ListDataGrid[0].Columns.Cast<DataGridViewColumn>().Select(column => column.Visible).ToArray());
                 Assert.Equal("Событие", form.m_ListDataGrid[0].Columns[3].HeaderText);
+                DataGridView log = form.m_ListDataGrid[0];
+                Assert.Equal(2, log.RowCount);
+                AssertLogTime(log.Rows[0], 0, m_Time1);
+                Assert.Equal("Событие 5 03", log.Rows[0].Cells[2].Value);
                 FormMainTests.AssertNoError();
             }
         }
