@@ -44,7 +44,8 @@ namespace Configurator
         /// Прочитать файл записанных ответов прибора и разобрать каждый ответ в гриды окна.
         /// Ответ с неверной контрольной суммой отбрасывается (GetData), следующие разбираются.
         /// Ответы конфигурации разбираются, как при чтении конфигурации: запрошенный блок -
-        /// блок ответа (байт 6)
+        /// блок ответа (байт 6); ответы ключей ТМ - как при чтении ключей: запрошенные ШС и
+        /// ключ - из ответа (байты 6 и 7)
         /// </summary>
         public void LoadDataFile(string strPath)
         {
@@ -68,8 +69,12 @@ namespace Configurator
                 "ПО: " + InfoAboutDeviceFromFile.strVersionSoft + "." + InfoAboutDeviceFromFile.strRevisionSoft + Environment.NewLine +
                 "Плата: " + InfoAboutDeviceFromFile.strVersionHard + "." + InfoAboutDeviceFromFile.strRevisionHard;
 
-            // Файл - отдельный сеанс обмена: счетчики записей и флаги с начала
+            // Файл - отдельный сеанс обмена: счетчики записей и флаги с начала, журнал пустой
             State.ResetDefaultState(m_TypeDevice);
+            foreach (DataGridView grid in m_ListGridLog)
+            {
+                grid.Rows.Clear();
+            }
             State.bLoadConfig = true;
             foreach (DataFromFile data in listData)
             {
@@ -84,13 +89,22 @@ namespace Configurator
                     {
                         State.nNumberSh = byData[6];
                     }
+                    if (byData.Length > 7 && byData[5] == 0x9C)
+                    {
+                        State.nNumberSh = byData[6];
+                        State.nNumberImemTM = byData[7];
+                    }
                     if (m_TypeDevice == TypeDeviceGM.GM125)
                     {
-                        m_ReadData.GetData125(byData, m_TypeDevice, m_ListDataGrid, m_InfoCountData);
+                        // Записи журнала (0x86) DATA пишет в первый грид списка - в грид журнала
+                        m_ReadData.GetData125(byData, m_TypeDevice, m_ListGridLog, m_InfoCountData);
                     }
                     else
                     {
-                        m_ReadData.GetData(byData, m_TypeDevice, m_ListDataGrid, m_InfoCountData);
+                        // Журнал: записи после опознания разбирает ветка того вида, который опознание
+                        // задало (State.TypeDev); новое опознание (0x9F) - снова ветка журнала
+                        bool bLogDevice = m_TypeDevice == TypeDeviceGM.GMLog && State.TypeDev != TypeDeviceGM.Unidentified && byData[5] != 0x9F;
+                        m_ReadData.GetData(byData, bLogDevice ? State.TypeDev : m_TypeDevice, m_ListDataGrid, m_InfoCountData);
                     }
                 }
                 catch (Exception ex)

@@ -29,6 +29,10 @@ namespace Configurator
         public List<DataGridView> m_ListDataGrid = new List<DataGridView>();
         public List<int> m_InfoCountData = new List<int>();
         /// <summary>
+        /// Гриды журнала окна (их создает AddGridLog)
+        /// </summary>
+        public List<DataGridView> m_ListGridLog = new List<DataGridView>();
+        /// <summary>
         /// Модель устройства; у Апц ветки в Data нет, и её нет
         /// </summary>
         public ReadData m_ReadData;
@@ -283,18 +287,19 @@ namespace Configurator
         }
 
         /// <summary>
-        /// Грид журнала: строки добавляются сверху, поэтому строка новой записи остаётся
+        /// Грид журнала: строки добавляются сверху, поэтому строка новой записи остаётся;
+        /// по столбцу на заголовок
         /// </summary>
-        public DataGridView AddGridLog(string strTitle, int nColumns)
+        public DataGridView AddGridLog(string strTitle, string[] strHeader)
         {
-            DataGridView grid = AddGrid(strTitle, 0, nColumns);
-            string[] strHeader = { "Дата", "Время", "Шлейф", "Событие", "Описание", "Прибор", "Линия" };
-            for (int index = 0; index < nColumns && index < strHeader.Length; index++)
+            DataGridView grid = AddGrid(strTitle, 0, strHeader.Length);
+            for (int index = 0; index < strHeader.Length; index++)
             {
                 grid.Columns[index].HeaderText = strHeader[index];
                 grid.Columns[index].Width = 110;
             }
             grid.AllowUserToAddRows = true;
+            m_ListGridLog.Add(grid);
             return grid;
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Base;
 using Configurator;
+using PassportEditControl;
 using Xunit;
 
 namespace Tests.ConfiguratorTests
@@ -133,6 +134,21 @@ namespace Tests.ConfiguratorTests
         }
 
         [Fact]
+        public void KeyReplyShowsTheKeyInTheTouchMemoryGrid()
+        {
+            using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMV2Grand))
+            {
+                // Ответ ключа ТМ 0x9C: байт 6 - ШС, 7 - номер ключа, 9..14 - ключ с младшего байта
+                string strPath = WriteDataFile("GMV2Grand", Reply(0x9C, 5, 2, 0, 0x01, 0x02, 0x03, 0x04, 0x05, 0x0A));
+
+                form.LoadDataFile(strPath);
+
+                Assert.Equal("0A-05-04-03-02-01", ((Passport)form.m_ListDataGrid[6].Rows[1].Cells[4].Value).Number);
+                FormMainTests.AssertNoError();
+            }
+        }
+
+        [Fact]
         public void PuFileShowsIdentificationConfigurationAndLog()
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMV2_PU))
@@ -198,7 +214,7 @@ namespace Tests.ConfiguratorTests
         }
 
         [Fact]
-        public void Grand125FileAddsItsLogRecordsToTheFirstGrid()
+        public void Grand125FileShowsItsLogRecordInTheLogTab()
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GM125))
             {
@@ -212,8 +228,12 @@ namespace Tests.ConfiguratorTests
 
                 form.LoadDataFile(strPath);
 
-                Assert.Equal(31, form.m_ListDataGrid[0].RowCount);
-                Assert.Equal(m_Time1.ToString("dd.MM.yyyy"), form.m_ListDataGrid[0].Rows[0].Cells[0].Value);
+                Assert.Equal(30, form.m_ListDataGrid[0].RowCount);
+                DataGridView log = form.m_ListDataGrid[7];
+                Assert.Equal("Журнал", log.Parent.Text);
+                Assert.Equal(2, log.RowCount);
+                AssertLogTime(log.Rows[0], 0, m_Time1);
+                Assert.Equal("Событие 5 03", log.Rows[0].Cells[2].Value);
                 FormMainTests.AssertNoError();
             }
         }
@@ -237,11 +257,11 @@ namespace Tests.ConfiguratorTests
         }
 
         [Fact]
-        public void LogFileIdentificationNamesTheDeviceAndSetsTheLogColumns()
+        public void LogFileIdentificationNamesTheDeviceSetsTheLogColumnsAndItsLogShows()
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMLog))
             {
-                string strPath = WriteDataFile("GMLog", Reply(0x9F, 0x10, 0, 5, 2, 3, 4));
+                string strPath = WriteDataFile("GMLog", Reply(0x9F, 0x10, 0, 5, 2, 3, 4), LogRecord(1, 5, 3, m_Time1));
 
                 form.LoadDataFile(strPath);
 
@@ -249,6 +269,10 @@ namespace Tests.ConfiguratorTests
                 Assert.False(form.m_ListDataGrid[12].Visible);
                 Assert.Equal(new[] { true, false, false, false, true, true }, form.m_ListDataGrid[0].Columns.Cast<DataGridViewColumn>().Select(column => column.Visible).ToArray());
                 Assert.Equal("Событие", form.m_ListDataGrid[0].Columns[3].HeaderText);
+                DataGridView log = form.m_ListDataGrid[0];
+                Assert.Equal(2, log.RowCount);
+                AssertLogTime(log.Rows[0], 0, m_Time1);
+                Assert.Equal("Событие 5 03", log.Rows[0].Cells[2].Value);
                 FormMainTests.AssertNoError();
             }
         }
