@@ -258,7 +258,7 @@ namespace Tests.ConfiguratorTests
                     Set(form, 6, 0, 0, new Passport("01-02-03-04-05-06"));
                     Set(form, 6, 1, 0, new Passport("0A-0B-0C-0D-0E-0F"));
                     Set(form, 1, 2, 0, "Блок Автодозвона");
-                Set(form, 10, 0, 0, new Telefon("89001234567"));
+                    Set(form, 10, 0, 0, new Telefon("89001234567"));
                     form.SaveConfig(strPath);
                     formRead.OpenConfig(strPath);
                     Set(form, 6, 0, 0, new Passport("11-12-13-14-15-16"));
