@@ -15,6 +15,10 @@ namespace Configurator
         private static readonly string[] m_strLogPU = { "Дата", "Время", "Событие", "Прибор", "Описание" };
         private static readonly string[] m_strLogMag = { "№", "Дата", "Время", "Событие", "Описание", "Прибор", "Шлейф" };
         private static readonly string[] m_strLogPost = { "Дата", "Время", "Событие", "Описание", "Шлейф", "Датчик" };
+        /// <summary>
+        /// Все десять столбцов AddRowPost: их берет раскладка 125 (скрывает последние пять, кроме двух)
+        /// </summary>
+        private static readonly string[] m_strLogGMLog = { "Дата", "Время", "Событие", "Описание", "Шлейф", "Датчик", "Прибор", "", "Прибор", "Датчик" };
 
         private void CreateGrids()
         {
@@ -275,7 +279,7 @@ namespace Configurator
 
         private void CreateGridsLog()
         {
-            AddGridLog("Журнал", m_strLogPost);
+            AddGridLog("Журнал", m_strLogGMLog);
             // Гриды 1..12 данные журнала не заполняют (ответ 0x9F скрывает 6, 9 и 12)
             AddGridHidden(12);
         }

@@ -267,7 +267,8 @@ namespace Tests.ConfiguratorTests
 
                 Assert.Equal(DescriptionTypDevice.NameDevice[(int)NumberDeviceDescription.e125], form.m_StatusStrip.Items[5].Text);
                 Assert.False(form.m_ListDataGrid[12].Visible);
-                Assert.Equal(new[] { true, false, false, false, true, true }, form.m_ListDataGrid[0].Columns.Cast<DataGridViewColumn>().Select(column => column.Visible).ToArray());
+                // Дата, время, событие, ШС и два последних столбца
+                Assert.Equal(new[] { true, true, false, true, true, false, false, false, true, true }, form.m_ListDataGrid[0].Columns.Cast<DataGridViewColumn>().Select(column => column.Visible).ToArray());
                 Assert.Equal("Событие", form.m_ListDataGrid[0].Columns[3].HeaderText);
                 DataGridView log = form.m_ListDataGrid[0];
                 Assert.Equal(2, log.RowCount);
