@@ -116,10 +116,10 @@ namespace Base
                                             {
                                                 CError.WriteProtocolFile(" Чтение ключа ТМ " + sKeyTM + " ШС" + byArray[6].ToString() + " ТМ" + byArray[7].ToString());
                                             }
-                                            // With offset 0, zones 1..29 fill the key grid. Rows
+                                            // With offset 0, zones 1..30 fill the key grid. Rows
                                             // are indexed by key slot minus 1 and columns by zone
                                             // minus 1.
-                                            if (State.offsetForSaveKey == 0 && State.nNumberSh < 30)
+                                            if (State.offsetForSaveKey == 0 && State.nNumberSh < 31)
                                             {
                                                 PassportEdit passportEdit = ListDataGrid[(Int32)NumberDataGride.eChoseKey].EditingControl as PassportEdit;
                                                 if (passportEdit == null)
@@ -1068,7 +1068,7 @@ namespace Base
                                             {
                                                 CError.WriteProtocolFile(" Чтение ключа ТМ " + sKeyTM + " ШС" + byArray[6].ToString() + " ТМ" + byArray[7].ToString());
                                             }
-                                            if (State.offsetForSaveKey == 0 && State.nNumberSh < 30)
+                                            if (State.offsetForSaveKey == 0 && State.nNumberSh < 31)
                                             {
                                                 PassportEdit passportEdit = ListDataGrid[6].EditingControl as PassportEdit;
                                                 if (passportEdit == null)

@@ -45,7 +45,7 @@ namespace Configurator
         /// Ответ с неверной контрольной суммой отбрасывается (GetData), следующие разбираются.
         /// Ответы конфигурации разбираются, как при чтении конфигурации: запрошенный блок -
         /// блок ответа (байт 6); ответы ключей ТМ - как при чтении ключей: запрошенные ШС и
-        /// ключ - из ответа (байты 6 и 7)
+        /// ключ - из ответа (байты 6 и 7), ШС выше 33 в окне ГМ - порт доступа
         /// </summary>
         public void LoadDataFile(string strPath)
         {
@@ -91,7 +91,9 @@ namespace Configurator
                     }
                     if (byData.Length > 7 && byData[5] == 0x9C)
                     {
-                        State.nNumberSh = byData[6];
+                        // Ключ порта доступа (грид портов есть у ГМ): ШС ответа - 33 + порт
+                        State.offsetForSaveKey = IsGrand() && byData[6] > 33 ? 33 : 0;
+                        State.nNumberSh = byData[6] - State.offsetForSaveKey;
                         State.nNumberImemTM = byData[7];
                     }
                     if (m_TypeDevice == TypeDeviceGM.GM125)

@@ -138,12 +138,15 @@ namespace Tests.ConfiguratorTests
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMV2Grand))
             {
-                // Ответ ключа ТМ 0x9C: байт 6 - ШС, 7 - номер ключа, 9..14 - ключ с младшего байта
-                string strPath = WriteDataFile("GMV2Grand", Reply(0x9C, 5, 2, 0, 0x01, 0x02, 0x03, 0x04, 0x05, 0x0A));
+                // Ответ ключа ТМ 0x9C: байт 6 - ШС (порт доступа - 33 + порт), 7 - номер ключа, 9..14 - ключ с младшего байта
+                string strPath = WriteDataFile("GMV2Grand", Reply(0x9C, 5, 2, 0, 0x01, 0x02, 0x03, 0x04, 0x05, 0x0A),
+                    Reply(0x9C, 30, 1, 0, 0x11, 0, 0, 0, 0, 0), Reply(0x9C, 33 + 4, 3, 0, 0x22, 0, 0, 0, 0, 0));
 
                 form.LoadDataFile(strPath);
 
                 Assert.Equal("0A-05-04-03-02-01", ((Passport)form.m_ListDataGrid[6].Rows[1].Cells[4].Value).Number);
+                Assert.Equal("00-00-00-00-00-11", ((Passport)form.m_ListDataGrid[6].Rows[0].Cells[29].Value).Number);
+                Assert.Equal("00-00-00-00-00-22", ((Passport)form.m_ListDataGrid[7].Rows[2].Cells[3].Value).Number);
                 FormMainTests.AssertNoError();
             }
         }
