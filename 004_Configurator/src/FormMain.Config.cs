@@ -309,9 +309,9 @@ namespace Configurator
                     {
                         m_ReadData.SetTypeBeepAndBlkToDatagrid(m_ListDataGrid[2], index);
                     }
-                    // Сохраняются настройки реле и ключей блоков, а не грид
+                    // Сохраняются настройки реле и ключей блоков, а не грид; лишние для грида не показываются
                     List<int[]> listRelay = ColumnsRelayKey(true);
-                    for (int index = 0; index < listRelay.Count; index++)
+                    for (int index = 0; index < listRelay.Count && index < gridRelay.ColumnCount; index++)
                     {
                         ParameterRelay relay = m_ReadData.GetTypeRelayForDevice(listRelay[index][0]).Get(listRelay[index][1]);
                         gridRelay.Rows[10].Cells[index].Value = relay.uDelay.ToString();
@@ -322,7 +322,7 @@ namespace Configurator
                         }
                     }
                     List<int[]> listKey = ColumnsRelayKey(false);
-                    for (int index = 0; index < listKey.Count; index++)
+                    for (int index = 0; index < listKey.Count && index < gridKey.ColumnCount; index++)
                     {
                         ParameterKey key = m_ReadData.GetTypeKeyForDevice(listKey[index][0]).Get(listKey[index][1]);
                         for (int indexZone = 0; indexZone < 30; indexZone++)

@@ -190,6 +190,11 @@ namespace Tests.ConfiguratorTests
                 Set(edit, 4, 3, 1, true);
                 Set(edit, 4, 20, 6, false);
                 Set(edit, 5, 0, 2, new Passport("0A-0B-0C-0D-0E-0F"));
+                // Реле больше, чем столбцов грида (35): 3 + 5 x 8
+                for (int nRow = 3; nRow < 7; nRow++)
+                {
+                    Set(edit, 0, nRow, 0, "Блок Реле");
+                }
             }))
             {
                 Assert.Equal(TypeBreakBeep.m_No, form.m_ReadData.GetTypeBeep(6));
