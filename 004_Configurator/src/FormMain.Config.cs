@@ -691,6 +691,22 @@ namespace Configurator
                     m_ReadData.InitTypeRelayForDevice(nRow, type);
                     m_ReadData.InitTypeKeyForDevice(nRow, type);
                 }
+                // Столбцы клавиатур и портов доступа - по числу их линий, как при чтении конфигурации
+                m_InfoCountData[5] = 0;
+                m_InfoCountData[6] = 0;
+                for (int index = 0; index < 32; index++)
+                {
+                    if (m_ReadData.GetTypeDeviceInputLine(index) == TypeDeviceInputLineGMV2.eKeyBoard) m_InfoCountData[5]++;
+                    else if (m_ReadData.GetTypeDeviceInputLine(index) == TypeDeviceInputLineGMV2.ePortAccess) m_InfoCountData[6]++;
+                }
+                for (int index = 0; index < 30; index++)
+                {
+                    m_ListDataGrid[7].Columns[index].Visible = index < m_InfoCountData[6];
+                }
+                for (int index = 0; index < 31; index++)
+                {
+                    m_ListDataGrid[9].Columns[index].Visible = index < m_InfoCountData[5];
+                }
                 return true;
             }
             if (IsGrand() && nGrid == 2)

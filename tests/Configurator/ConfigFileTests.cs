@@ -97,6 +97,10 @@ namespace Tests.ConfiguratorTests
                 Set(edit, 4, 9, 12, "40");
                 Set(edit, 5, 3, 1, true);
                 Set(edit, 13, 4, 0, "Склад");
+                Set(edit, 1, 5, 0, "Порт Доступа");
+                Set(edit, 1, 6, 0, "Блок клавиатуры");
+                Assert.True(edit.m_ListDataGrid[7].Columns[0].Visible);
+                Assert.True(edit.m_ListDataGrid[9].Columns[1].Visible);
                 Assert.Equal(false, edit.m_ListDataGrid[2].Rows[1].Cells[4].Value);
                 Assert.Equal(TypeRelayDevice.m_Technological, edit.m_ReadData.GetTypeRelayForDevice(3).Get(1).Relay);
                 Assert.Equal(40u, edit.m_ReadData.GetTypeRelayForDevice(3).Get(1).uDelay);
