@@ -20,18 +20,16 @@ namespace Base
             return (rsh < lsh || rsh == lsh);
         }
         /// <summary>
-        /// This is defined as "not greater", so it is also true when the two versions are equal;
-        /// &lt;= and &gt;= are built on it and on ==.
+        /// &lt;= and &gt;= are built on &lt;, &gt; and ==.
         /// </summary>
         public static bool operator < (CCompareVersion rsh, CCompareVersion lsh)
         {
-            return !(rsh > lsh);
+            return (lsh > rsh);
         }
         public static bool operator > (CCompareVersion rsh, CCompareVersion lsh)
         {
 
-            // Both operands must not be null; the operators call GetVersion on them without
-            // checking.
+            // Both operands must not be null; GetVersion is called on them without checking.
             string strRSH = rsh.GetVersion();
             string strLSH = lsh.GetVersion();
             int nIndexPointMainLSH = strLSH.IndexOf(".", 0);
@@ -81,6 +79,10 @@ namespace Base
         }
         public static bool operator == (CCompareVersion rsh, CCompareVersion lsh)
         {
+            if (ReferenceEquals(rsh, null) || ReferenceEquals(lsh, null))
+            {
+                return ReferenceEquals(rsh, lsh);
+            }
             string strRSH = rsh.GetVersion();
             string strLSH = lsh.GetVersion();
             int nIndexPointMainLSH = strLSH.IndexOf(".", 0);
