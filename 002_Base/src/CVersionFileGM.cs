@@ -34,7 +34,8 @@ namespace Base
         public bool GetVersion(string str)
         {
             bool flState = false;
-            if (String.IsNullOrEmpty(str))
+            // A version with fewer than three dots counts as none
+            if (String.IsNullOrEmpty(str) || str.Split('.').Length < 4)
             {
                 MainNumberVersion = "0";
                 MoreNumberVersion = "0";
@@ -43,8 +44,6 @@ namespace Base
             }
             else
             {
-                // Requires at least three dots; with fewer, IndexOf returns -1 and Substring
-                // throws.
                 MainNumberVersion = str.Substring(0, str.IndexOf("."));
                 if (!String.IsNullOrEmpty(MainNumberVersion))
                 {

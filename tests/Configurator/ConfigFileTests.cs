@@ -357,6 +357,13 @@ namespace Tests.ConfiguratorTests
                     Assert.Equal(false, form.m_ListDataGrid[1].Rows[8].Cells[0].Value);
                     Assert.Equal(strVersion, CSettingProgramm.GetVersionProgramm());
                 }
+                // Версия без трех точек - как файл без версии
+                WriteIni(strPath, "[Version]\nNumber=1.1\n[SH7]\nItem0=Пожарный\n");
+                using (FormMain form = NewWindow(TypeDeviceGM.GMApc))
+                {
+                    form.OpenConfig(strPath);
+                    Assert.Equal("Пожарный", form.m_ListDataGrid[0].Rows[0].Cells[7].Value);
+                }
 
                 // Файл ГМ старой версии: модуль реле - число; число ШС вне 0..30; неизвестное имя блока
                 WriteIni(strPath, "[Version]\nNumber=1.0.3.2\n[ModificationDevice]\nParam0=45\nParam1=1\n[Devices]\nDevice1=Блок Реле\nDevice2=Блок Сирен\n");
