@@ -94,7 +94,7 @@ namespace Base
                     else if (strData.Contains("VersionSoft:"))
                     {
                         strData = strData.Replace("<VersionSoft:", "");
-                        strData = strData.Replace(">", "");
+                        strData = strData.Replace(">", "").Trim();
                         // The version text is split at the first dot into version and revision, so
                         // "3.12" gives "3" and "12". A line without a dot ends reading, keeping
                         // only what was collected so far.
@@ -112,7 +112,7 @@ namespace Base
                     else if (strData.Contains("VersionPCB"))
                     {
                         strData = strData.Replace("<VersionPCB:", "");
-                        strData = strData.Replace(">", "");
+                        strData = strData.Replace(">", "").Trim();
                         int n = strData.IndexOf(".");
                         if (n < 0)
                         {
