@@ -53,6 +53,7 @@ namespace Tests.BaseTests
             Assert.True(new CCompareVersion("1.2.3.4") < new CCompareVersion("1.2.3.5"));
             Assert.True(new CCompareVersion("1.2.3.4") == new CCompareVersion("1.2.3.04"));
             Assert.False(new CCompareVersion("1.2.3.4") > new CCompareVersion("1.2.3.4"));
+            Assert.False(new CCompareVersion("1.2.3.4") < new CCompareVersion("1.2.3.4"));
 
             InfoUpdateProgramm info = new InfoUpdateProgramm();
             info.SetVer("1.3.0.1");
@@ -94,6 +95,14 @@ namespace Tests.BaseTests
             Assert.Equal("0003", data[0].strByte);
             Assert.Equal("A1B2C3", data[0].strInfo);
             Assert.Equal("FF00", data[1].strInfo);
+
+            // Пробелы вокруг версии в заголовке
+            File.WriteAllLines(strPath, new[] { "<VersionSoft: 4.15>", "<VersionPCB: 2.7 >" });
+            new CReadWriteFile(strPath).ReadTextFile(ref data);
+            Assert.Equal("4", InfoAboutDeviceFromFile.strVersionSoft);
+            Assert.Equal("15", InfoAboutDeviceFromFile.strRevisionSoft);
+            Assert.Equal("2", InfoAboutDeviceFromFile.strVersionHard);
+            Assert.Equal("7", InfoAboutDeviceFromFile.strRevisionHard);
             File.Delete(strPath);
         }
 
