@@ -31,7 +31,7 @@ namespace HSEditControl
             {
                 // make sure that the cell is of correct type (or at least inherited like that)
                 if (value != null &&
-                    !value.GetType().IsAssignableFrom(typeof(DataGridViewHSCell)))
+                    !typeof(DataGridViewHSCell).IsAssignableFrom(value.GetType()))
                 {
                     throw new
                         InvalidCastException("Cell must be a PassportCell");
