@@ -18,8 +18,8 @@ namespace Base
         public static void EntfernenFigur(PictureBox picture, PaintEventArgs e)
         {
             Brush brush = new SolidBrush(picture.BackColor);
-            // Width and height are passed swapped, so only a square PictureBox is fully cleared.
-            e.Graphics.FillRectangle(brush, 0, 0, picture.Height, picture.Width);
+            e.Graphics.FillRectangle(brush, 0, 0, picture.Width, picture.Height);
+            brush.Dispose();
         }
 
         /// <summary>
@@ -33,12 +33,15 @@ namespace Base
             int nHeight = picture.Height + 4;
             int nWidth = picture.Width + 7;
 
-            g.DrawLine(new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)), new Point((int)sensor.m_nX, (int)(sensor.m_nY - nHeight / 2)), new Point((int)(sensor.m_nX - nWidth / 2), (int)(sensor.m_nY + nHeight / 2)));
-            g.DrawLine(new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)), new Point((int)(sensor.m_nX - nWidth / 2), (int)(sensor.m_nY + nHeight / 2)), new Point((int)(sensor.m_nX + nWidth / 2), (int)(sensor.m_nY + nHeight / 2)));
-            g.DrawLine(new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)), new Point((int)(sensor.m_nX + nWidth / 2), (int)(sensor.m_nY + nHeight / 2)), new Point((int)sensor.m_nX, (int)(sensor.m_nY - nHeight / 2)));
+            using (Pen pen = new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)))
+            {
+                g.DrawLine(pen, new Point((int)sensor.m_nX, (int)(sensor.m_nY - nHeight / 2)), new Point((int)(sensor.m_nX - nWidth / 2), (int)(sensor.m_nY + nHeight / 2)));
+                g.DrawLine(pen, new Point((int)(sensor.m_nX - nWidth / 2), (int)(sensor.m_nY + nHeight / 2)), new Point((int)(sensor.m_nX + nWidth / 2), (int)(sensor.m_nY + nHeight / 2)));
+                g.DrawLine(pen, new Point((int)(sensor.m_nX + nWidth / 2), (int)(sensor.m_nY + nHeight / 2)), new Point((int)sensor.m_nX, (int)(sensor.m_nY - nHeight / 2)));
+            }
 
             Font drawFont = new Font("Arial", 10);
-            SolidBrush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
             int nOffset = 9;
             
             // Single-character labels are shifted less to the left, so they stay roughly centred
@@ -53,6 +56,7 @@ namespace Base
             PointF drawPoint = new PointF(sensor.m_nX - nOffset, sensor.m_nY - 3);
 
             g.DrawString(sensor.m_strText, drawFont, drawBrush, drawPoint);         
+            drawFont.Dispose();
         }
 
         public static void ErstellungKreis(PictureBox picture, ref Graphics g, CoordSensor sensor)
@@ -61,10 +65,11 @@ namespace Base
             int nWidth = picture.Width + 2;
             // Only nHeight is used for the size, so the circle is always round even if the
             // PictureBox is not square; nWidth only shifts the top edge.
-            g.DrawEllipse(new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)), (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2, nHeight, nHeight);
+            using (Pen pen = new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)))
+                g.DrawEllipse(pen, (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2, nHeight, nHeight);
 
             Font drawFont = new Font("Arial", 10);
-            SolidBrush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
             int nOffset = 9;
             
             if(sensor.m_strText.Length == 1)
@@ -75,6 +80,7 @@ namespace Base
             PointF drawPoint = new PointF(sensor.m_nX - nOffset, sensor.m_nY - 8);
 
             g.DrawString(sensor.m_strText, drawFont, drawBrush, drawPoint); 
+            drawFont.Dispose();
         }
 
         public static void ErstellungQuadrat(PictureBox picture, ref Graphics g, CoordSensor sensor)
@@ -82,10 +88,11 @@ namespace Base
             int nHeight = picture.Height + 2;
             int nWidth = picture.Width + 2;
 
-            g.DrawRectangle(new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)), (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
+            using (Pen pen = new Pen(Color.Black, ((sensor.m_bSelect) ? 4 : 2)))
+                g.DrawRectangle(pen, (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
             
             Font drawFont = new Font("Arial", 10);
-            SolidBrush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
             int nOffset = 9;
             
             if(sensor.m_strText.Length == 1)
@@ -96,6 +103,7 @@ namespace Base
             PointF drawPoint = new PointF(sensor.m_nX - nOffset, sensor.m_nY - 9);
 
             g.DrawString(sensor.m_strText, drawFont, drawBrush, drawPoint);
+            drawFont.Dispose();
         }
 
         /// <summary>
@@ -119,14 +127,18 @@ namespace Base
             m_Pligon[5] = new Point((int)sensor.m_nX, (int)(sensor.m_nY - nHeight / 2));
             
             if (bColorAktiv)
-                g.FillPolygon(new SolidBrush(clr), m_Pligon);
+                using (SolidBrush brush = new SolidBrush(clr))
+                    g.FillPolygon(brush, m_Pligon);
 
-            g.DrawLine(new Pen(Color.Black, 2), m_Pligon[0], m_Pligon[1]);
-            g.DrawLine(new Pen(Color.Black, 2), m_Pligon[2], m_Pligon[3]);
-            g.DrawLine(new Pen(Color.Black, 2), m_Pligon[4], m_Pligon[5]);
+            using (Pen pen = new Pen(Color.Black, 2))
+            {
+                g.DrawLine(pen, m_Pligon[0], m_Pligon[1]);
+                g.DrawLine(pen, m_Pligon[2], m_Pligon[3]);
+                g.DrawLine(pen, m_Pligon[4], m_Pligon[5]);
+            }
 
             Font drawFont = new Font("Arial", 10);
-            SolidBrush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
             int nOffset = 9;
             
             if(sensor.m_strText.Length == 1)
@@ -137,6 +149,7 @@ namespace Base
             PointF drawPoint = new PointF(sensor.m_nX - nOffset, sensor.m_nY - 3);
 
             g.DrawString(sensor.m_strText, drawFont, drawBrush, drawPoint);
+            drawFont.Dispose();
         }
 
         public static void ErstellungKreisColor(PictureBox picture, ref Graphics g, CoordSensor sensor, Color clr, bool bColorAktiv)
@@ -145,12 +158,14 @@ namespace Base
             int nWidth = picture.Width + 2;
 
             if (bColorAktiv)
-                g.FillEllipse(new SolidBrush(clr), (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2, nHeight, nHeight);
+                using (SolidBrush brush = new SolidBrush(clr))
+                    g.FillEllipse(brush, (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2, nHeight, nHeight);
 
-            g.DrawEllipse(new Pen(Color.Black, 2), (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
+            using (Pen pen = new Pen(Color.Black, 2))
+                g.DrawEllipse(pen, (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
 
             Font drawFont = new Font("Arial", 10);
-            SolidBrush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
             int nOffset = 9;
             
             if(sensor.m_strText.Length == 1)
@@ -161,6 +176,7 @@ namespace Base
             PointF drawPoint = new PointF(sensor.m_nX - nOffset, sensor.m_nY - 8);
 
             g.DrawString(sensor.m_strText, drawFont, drawBrush, drawPoint); 
+            drawFont.Dispose();
 
         }
 
@@ -170,12 +186,14 @@ namespace Base
             int nWidth = picture.Width + 2;
 
             if (bColorAktiv)
-                g.FillRectangle(new SolidBrush(clr), (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
+                using (SolidBrush brush = new SolidBrush(clr))
+                    g.FillRectangle(brush, (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
 
-            g.DrawRectangle(new Pen(Color.Black, 2), (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
+            using (Pen pen = new Pen(Color.Black, 2))
+                g.DrawRectangle(pen, (int)sensor.m_nX - nHeight / 2, (int)sensor.m_nY - nWidth / 2,nHeight, nHeight);
 
             Font drawFont = new Font("Arial", 10);
-            SolidBrush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
             int nOffset = 9;
             
             if(sensor.m_strText.Length == 1)
@@ -186,6 +204,7 @@ namespace Base
             PointF drawPoint = new PointF(sensor.m_nX - nOffset, sensor.m_nY - 9);
 
             g.DrawString(sensor.m_strText, drawFont, drawBrush, drawPoint);
+            drawFont.Dispose();
         }
 
 
@@ -195,38 +214,38 @@ namespace Base
         /// </summary>
         public static void ErstellungInformationDreieck(PictureBox picture, ref Graphics g)
         {
-            g.DrawLine(new Pen(Color.Black, 1), new Point(picture.Width / 2, 2), new Point(2, picture.Height - 2));
-            g.DrawLine(new Pen(Color.Black, 1), new Point(2, picture.Height - 2), new Point(picture.Width - 2, picture.Height - 2));
-            g.DrawLine(new Pen(Color.Black, 1), new Point(picture.Width - 2, picture.Height - 2), new Point(picture.Width / 2, 2));
+            g.DrawLine(Pens.Black, new Point(picture.Width / 2, 2), new Point(2, picture.Height - 2));
+            g.DrawLine(Pens.Black, new Point(2, picture.Height - 2), new Point(picture.Width - 2, picture.Height - 2));
+            g.DrawLine(Pens.Black, new Point(picture.Width - 2, picture.Height - 2), new Point(picture.Width / 2, 2));
         }
 
         public static void ErstellungInformationKreis(PictureBox picture, ref Graphics g)
         {
-            // Ellipse width comes from Height-5 and height from Width-7, so the icon matches only
-            // for a square box.
-            g.DrawEllipse(new Pen(Color.Black, 1), 3, 0, picture.Height-5, picture.Width-7);
+            g.DrawEllipse(Pens.Black, 3, 0, picture.Width-5, picture.Height-7);
         }
 
         public static void ErstellungInformationQuadrat(PictureBox picture, ref Graphics g)
         {
-            g.DrawRectangle(new Pen(Color.Black, 1), 3, 0, picture.Height - 5, picture.Width - 7);
+            g.DrawRectangle(Pens.Black, 3, 0, picture.Width - 5, picture.Height - 7);
         }
 
 
         public static void ErstellungInformationKreisColor(PictureBox picture, ref Graphics g, Color clr, bool bColorAktiv)
         {
             if (bColorAktiv)
-                g.FillEllipse(new SolidBrush(clr), 3, 0, picture.Height - 5, picture.Width - 7);
+                using (SolidBrush brush = new SolidBrush(clr))
+                    g.FillEllipse(brush, 3, 0, picture.Width - 5, picture.Height - 7);
 
-            g.DrawEllipse(new Pen(Color.Black, 1), 3, 0, picture.Height - 5, picture.Width - 7);
+            g.DrawEllipse(Pens.Black, 3, 0, picture.Width - 5, picture.Height - 7);
         }
 
         public static void ErstellungInformationQuadratColor(PictureBox picture, ref Graphics g, Color clr, bool bColorAktiv)
         {
             if (bColorAktiv)
-                g.FillRectangle(new SolidBrush(clr), 3, 0, picture.Height - 5, picture.Width - 7);
+                using (SolidBrush brush = new SolidBrush(clr))
+                    g.FillRectangle(brush, 3, 0, picture.Width - 5, picture.Height - 7);
 
-            g.DrawRectangle(new Pen(Color.Black, 1), 3, 0, picture.Height - 5, picture.Width - 7);
+            g.DrawRectangle(Pens.Black, 3, 0, picture.Width - 5, picture.Height - 7);
         }
 
         public static void ErstellungInformationDreieckColor(PictureBox picture, ref Graphics g, Color clr, bool bColorAktiv)
@@ -242,11 +261,12 @@ namespace Base
             m_Pligon[5] = new Point(picture.Width / 2, 2);
 
             if (bColorAktiv)
-                g.FillPolygon(new SolidBrush(clr), m_Pligon);
+                using (SolidBrush brush = new SolidBrush(clr))
+                    g.FillPolygon(brush, m_Pligon);
 
-            g.DrawLine(new Pen(Color.Black, 1), m_Pligon[0], m_Pligon[1]);
-            g.DrawLine(new Pen(Color.Black, 1), m_Pligon[2], m_Pligon[3]);
-            g.DrawLine(new Pen(Color.Black, 1), m_Pligon[4], m_Pligon[5]);
+            g.DrawLine(Pens.Black, m_Pligon[0], m_Pligon[1]);
+            g.DrawLine(Pens.Black, m_Pligon[2], m_Pligon[3]);
+            g.DrawLine(Pens.Black, m_Pligon[4], m_Pligon[5]);
         }
 
     }
