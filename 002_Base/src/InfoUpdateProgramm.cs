@@ -39,8 +39,8 @@ namespace Base
         }
         /// <summary>
         /// Returns true when the installed version (m_strVer) is newer than strVer, comparing
-        /// dot-separated parts as numbers. It returns false when either string is empty or the
-        /// versions are equal.
+        /// dot-separated parts as numbers; a missing part counts as 0. It returns false when either
+        /// string is empty or the versions are equal.
         /// </summary>
         public bool CompareVer(string strVer,  TypeProgramm Typ = TypeProgramm.m_User)
         {
@@ -57,9 +57,9 @@ namespace Base
 
             do
             {
-                str1 = strCheckProgram.Substring(0, (strCheckProgram.IndexOf(".") != -1 ? strCheckProgram.IndexOf(".") : strCheckProgram.Length));
+                str1 = strCheckProgram.Length == 0 ? "0" : strCheckProgram.Substring(0, (strCheckProgram.IndexOf(".") != -1 ? strCheckProgram.IndexOf(".") : strCheckProgram.Length));
                 strCheckProgram = strCheckProgram.Remove(0, (strCheckProgram.IndexOf(".") != -1 ? strCheckProgram.IndexOf(".") + 1 : strCheckProgram.Length));
-                str2 = strIinstallProgram.Substring(0, (strIinstallProgram.IndexOf(".") != -1 ? strIinstallProgram.IndexOf(".") : strIinstallProgram.Length));
+                str2 = strIinstallProgram.Length == 0 ? "0" : strIinstallProgram.Substring(0, (strIinstallProgram.IndexOf(".") != -1 ? strIinstallProgram.IndexOf(".") : strIinstallProgram.Length));
                 strIinstallProgram = strIinstallProgram.Remove(0, (strIinstallProgram.IndexOf(".") != -1 ? strIinstallProgram.IndexOf(".") + 1 : strIinstallProgram.Length));
                 // Parts that match as text are skipped without being parsed. Different parts must
                 // be numbers, or Convert.ToInt32 throws.
@@ -76,7 +76,7 @@ namespace Base
                         break;
                     }
                 }
-            } while (!((String.IsNullOrEmpty(strIinstallProgram)) || (String.IsNullOrEmpty(strCheckProgram))));
+            } while (!((String.IsNullOrEmpty(strIinstallProgram)) && (String.IsNullOrEmpty(strCheckProgram))));
             return (flUpdate);
         }
         public List<string> FileUpdate = new List<string>();
