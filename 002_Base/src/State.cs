@@ -128,6 +128,9 @@ namespace Base
             m_bGetStateDevice = false;
             m_bGetStateDeviceDelay = false;
 
+            m_bGetIndiDeviceGM = false;
+            m_bGetIndiDeviceGMDelay = false;
+
             m_bButtonClik = false;
             m_bButtonClikDelay = false;
 
