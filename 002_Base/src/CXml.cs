@@ -55,11 +55,12 @@ namespace Base
         protected InfoUpdateProgramm ReadXML()
         {
             InfoUpdateProgramm programm = new InfoUpdateProgramm();
+            XmlReader reader = null;
             try
             {
                 XmlReaderSettings set = new XmlReaderSettings();
                 set.CheckCharacters = false;
-                XmlReader reader = XmlReader.Create(m_strXmlDoc, set);
+                reader = XmlReader.Create(m_strXmlDoc, set);
 
                 while (reader.Read())
                 {
@@ -108,6 +109,8 @@ namespace Base
             catch (Exception exc)
             {
                 CError.WriteErrorFile(exc, false);
+                if (reader != null)
+                    reader.Close();
                 return programm;
             }
         }
