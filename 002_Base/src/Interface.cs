@@ -70,7 +70,8 @@ namespace Base
 				}
 				else if(staty == StatusDialog.eSetText) {
 					Font fnt = new Font("Microsoft Sans Serif",11);
-					Text1.Font = fnt;
+					if(fnt.Equals(Text1.Font)) fnt.Dispose();
+					else Text1.Font = fnt;
 					Text1.Text = str;
 					Text1.Top = 40;
 					Text1.Left = 5;
