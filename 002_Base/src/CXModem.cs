@@ -97,16 +97,15 @@ namespace Base
                     m_PacketNominalSize = m_Packet1024NominalSize;
                     m_DataPacketToSend = new byte[m_Packet1024NominalSize];
                     Array.Clear(m_DataPacketToSend, 0, m_DataPacketToSend.Length);
-                    // Copies a full block, so the file must be at least one block long or
-                    // ArgumentException is caught and false is returned.
-                    Array.Copy(m_DataFromFile, m_DataPacketToSend, m_DataPacketToSend.Length);
+                    // A file shorter than one block fills the first block and the rest stays zero.
+                    Array.Copy(m_DataFromFile, m_DataPacketToSend, Math.Min(m_DataFromFile.Length, m_DataPacketToSend.Length));
                 }
                 else if (m_Variant == XmodemVariants.XModem19200CRC || m_Variant == XmodemVariants.XModemCRC)
                 {
                     m_PacketNominalSize = m_Packet128NominalSize;
                     m_DataPacketToSend = new byte[m_Packet128NominalSize];
                     Array.Clear(m_DataPacketToSend, 0, m_DataPacketToSend.Length);
-                    Array.Copy(m_DataFromFile, m_DataPacketToSend, m_DataPacketToSend.Length);
+                    Array.Copy(m_DataFromFile, m_DataPacketToSend, Math.Min(m_DataFromFile.Length, m_DataPacketToSend.Length));
                 }
                 else
                 {
