@@ -246,9 +246,7 @@ namespace Base
                         {
                             return;
                         }
-                        // Only the flag is cleared here, so GetNumberZoneForSensor still reports
-                        // the old zone for this sensor.
-                        aAddSensorInZone[i3][nIndex] = 0;
+                        SetSensorInZone(i3, nIndex, 0);
                         bool b1 = false;
                         for (int j1 = 0; j1 < 125; ++j1)
                         {
