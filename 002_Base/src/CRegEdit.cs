@@ -48,13 +48,14 @@ namespace Base
             m_NamePorta = NamePorta;
         }
         /// <summary>
-        /// SaveKey runs only when at least one control-set key was found.
+        /// SaveKey runs only when at least one control-set key was found; returns what SaveKey
+        /// returns, false otherwise.
         /// </summary>
         public Boolean UpdateTimeDelay()
         {
             if (ReadKey() == true)
             {
-                SaveKey();
+                return SaveKey();
             }
             return false;
         }
@@ -118,13 +119,16 @@ namespace Base
             return true;
    
         }
-        public void SaveKey()
+        /// <summary>
+        /// Returns false when the setting is off or a write failed.
+        /// </summary>
+        public Boolean SaveKey()
         {
             // Nothing is written unless the program setting enables it. The target value then
             // comes from the settings text.
             if(CSettingProgramm.bSetDelayTime == false)
             {
-                return;
+                return false;
             }
             m_TimeDelay = CSettingProgramm.strDelayTime;
             try
@@ -146,7 +150,8 @@ namespace Base
 
                         // Writing under HKEY_LOCAL_MACHINE needs administrator rights. A refusal
                         // throws and is logged by the catch below.
-                        Registry.LocalMachine.CreateSubKey(m_strPathKey1, RegistryKeyPermissionCheck.ReadWriteSubTree).SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
+                        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(m_strPathKey1, RegistryKeyPermissionCheck.ReadWriteSubTree))
+                            key.SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
                         // The change is recorded in the protocol file for every program type
                         // except the plain user.
                         if (m_User != TypeProgramm.m_User)
@@ -160,7 +165,8 @@ namespace Base
                 {
                     if (Convert.ToInt32(m_loadString1) != Convert.ToInt32(m_TimeDelay))
                     {
-                       Registry.LocalMachine.CreateSubKey(m_strPathKey2, RegistryKeyPermissionCheck.Default, Security).SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
+                       using (RegistryKey key = Registry.LocalMachine.CreateSubKey(m_strPathKey2, RegistryKeyPermissionCheck.Default, Security))
+                           key.SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
                         if (m_User != TypeProgramm.m_User)
                         {
                             CError.WriteProtocolFile(" Настройка порта " + m_NamePorta + ": Время ожидания подключения к порту увеличено с " + m_loadString1 + "(мсек) до " + m_TimeDelay + " (мсек)");
@@ -172,7 +178,8 @@ namespace Base
                 {
                     if (Convert.ToInt32(m_loadString2) != Convert.ToInt32(m_TimeDelay))
                     {
-                        Registry.LocalMachine.CreateSubKey(m_strPathKey3, RegistryKeyPermissionCheck.ReadWriteSubTree, Security).SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
+                        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(m_strPathKey3, RegistryKeyPermissionCheck.ReadWriteSubTree, Security))
+                            key.SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
                         if (m_User != TypeProgramm.m_User)
                         {
                             CError.WriteProtocolFile(" Настройка порта " + m_NamePorta + ": Время ожидания подключения к порту увеличено с " + m_loadString2 + "(мсек) до " + m_TimeDelay + " (мсек)");
@@ -180,11 +187,12 @@ namespace Base
                         
                     }
                 }
-                
+                return true;
             }
             catch(Exception exc)
             {
                 CError.WriteErrorFile(exc, true);
+                return false;
             }
         }
     }
