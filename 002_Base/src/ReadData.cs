@@ -3078,8 +3078,7 @@ namespace Base
                     if (System.Convert.ToChar(strReplace[0]) > 'F' || System.Convert.ToChar(strReplace[1]) > 'F')
                         return false;
 
-                    if (str.Length > 2)
-                        str = str.Remove(0, 3);
+                    str = str.Remove(0, Math.Min(3, str.Length));
 
                     i_str = int.Parse(strReplace, System.Globalization.NumberStyles.HexNumber);
                     if (i_str > 255)
@@ -3092,9 +3091,9 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
+                // Text that is too short or not hex fails with an exception: the key is not read.
+                return false;
             }
-            // The result is true when the loop fails with an exception after logging. Bytes
-            // written before the failure remain.
             return true;
         }
 
@@ -3138,6 +3137,7 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
+                return false;
             }
             return true;
         }

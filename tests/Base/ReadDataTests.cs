@@ -243,6 +243,14 @@ namespace Tests.BaseTests
             Assert.False(data.HexToInt("0A  2C", ref bytes));
             Assert.False(data.HexToInt("0AZZ2C", ref bytes));
             AssertNoError();
+
+            // Text too short, or with a separator out of place, is not a key: the parse fails
+            Assert.False(data.KeyToInt("01-A2-B3-04-50", ref key));
+            Assert.False(data.KeyToInt("01-A2-B3-04-50-F", ref key));
+            Assert.False(data.KeyToInt("01-A2B3-04-50-FF", ref key));
+            Assert.False(data.HexToInt("0A1B2", ref bytes));
+            Assert.False(data.HexToInt("0A:B2C", ref bytes));
+            ClearErrorFile();
         }
     }
 }
