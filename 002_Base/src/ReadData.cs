@@ -686,10 +686,10 @@ namespace Base
             try
             {
                 // This reads the four bytes just before the last one, from Length-2 down to
-                // Length-5. Each byte's binary text is appended without padding to eight digits.
+                // Length-5. Each byte's binary text is padded to eight digits before it is appended.
                 // The array needs at least five bytes.
                 for (int i = (byArray.Length - 2); i > (byArray.Length - 6); i--)
-                    luReturn += System.Convert.ToString(byArray[i], 2);
+                    luReturn += System.Convert.ToString(byArray[i], 2).PadLeft(8, '0');
 
                 nValue = System.Convert.ToInt64(luReturn, 2);
             }
@@ -3293,8 +3293,8 @@ namespace Base
                     if (Grid.Columns[i].Visible)
                     {
                         // These are the rows cleared: 1..16 for MAG, up to
-                        // State.usOffsetForShKeyGM-2 for Grand, and 1..14 otherwise.
-                        int nCount = 15;
+                        // State.usOffsetForShKeyGM-2 for Grand, and 1..15 otherwise.
+                        int nCount = 16;
                         if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                             nCount = 17;
                         if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV3Grand)
