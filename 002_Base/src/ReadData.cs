@@ -686,10 +686,10 @@ namespace Base
             try
             {
                 // This reads the four bytes just before the last one, from Length-2 down to
-                // Length-5. Each byte's binary text is appended without padding to eight digits.
+                // Length-5. Each byte's binary text is padded to eight digits before it is appended.
                 // The array needs at least five bytes.
                 for (int i = (byArray.Length - 2); i > (byArray.Length - 6); i--)
-                    luReturn += System.Convert.ToString(byArray[i], 2);
+                    luReturn += System.Convert.ToString(byArray[i], 2).PadLeft(8, '0');
 
                 nValue = System.Convert.ToInt64(luReturn, 2);
             }
@@ -3078,8 +3078,7 @@ namespace Base
                     if (System.Convert.ToChar(strReplace[0]) > 'F' || System.Convert.ToChar(strReplace[1]) > 'F')
                         return false;
 
-                    if (str.Length > 2)
-                        str = str.Remove(0, 3);
+                    str = str.Remove(0, Math.Min(3, str.Length));
 
                     i_str = int.Parse(strReplace, System.Globalization.NumberStyles.HexNumber);
                     if (i_str > 255)
@@ -3092,9 +3091,9 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
+                // Text that is too short or not hex fails with an exception: the key is not read.
+                return false;
             }
-            // The result is true when the loop fails with an exception after logging. Bytes
-            // written before the failure remain.
             return true;
         }
 
@@ -3138,6 +3137,7 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
+                return false;
             }
             return true;
         }
@@ -3293,8 +3293,8 @@ namespace Base
                     if (Grid.Columns[i].Visible)
                     {
                         // These are the rows cleared: 1..16 for MAG, up to
-                        // State.usOffsetForShKeyGM-2 for Grand, and 1..14 otherwise.
-                        int nCount = 15;
+                        // State.usOffsetForShKeyGM-2 for Grand, and 1..15 otherwise.
+                        int nCount = 16;
                         if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                             nCount = 17;
                         if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV3Grand)
