@@ -221,7 +221,7 @@ namespace Base
                     {
                         if (cParam != null)
                         {
-                            cParam.Key = TypeKeyDevice.m_Siren_5m; cParam.nIndex = 3;
+                            cParam.Key = TypeKeyDevice.m_Siren_5m; cParam.nIndex = nIndexRow;
                         }
                     }
                 }
@@ -508,8 +508,8 @@ namespace Base
                     }
                 }
                 // Only Grand and Mag have zones beyond 8. Bytes 12, 13 and 14 fill zones 9..16,
-                // 17..24 and 25..32 in the same last-character-first order. The zero test for the
-                // model still looks at byte 11.
+                // 17..24 and 25..32 in the same last-character-first order, and the zero test for
+                // the model looks at each zone's own byte.
                 if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV3Grand || Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                 {
                     str = showings(byArray[12]);
@@ -520,11 +520,11 @@ namespace Base
                         {
                             if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                     {
-                                cParam.CheckZone[i] = (byArray[11] == 0x00 ? 1 : Convert.ToInt32(str[(15 - i)].ToString()));
+                                cParam.CheckZone[i] = (byArray[12] == 0x00 ? 1 : Convert.ToInt32(str[(15 - i)].ToString()));
                             }
                             else if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV3Grand)
                             {
-                                cParam.CheckZone[i] = (byArray[11] == 0x00 ? 0 : Convert.ToInt32(str[(15 - i)].ToString()));
+                                cParam.CheckZone[i] = (byArray[12] == 0x00 ? 0 : Convert.ToInt32(str[(15 - i)].ToString()));
                             }
                         }
                     }
@@ -537,11 +537,11 @@ namespace Base
                         {
                             if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                         {
-                                cParam.CheckZone[i] = (byArray[11] == 0x00 ? 1 : Convert.ToInt32(str[(23 - i)].ToString()));
+                                cParam.CheckZone[i] = (byArray[13] == 0x00 ? 1 : Convert.ToInt32(str[(23 - i)].ToString()));
                             }
                             else if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV3Grand)
                             {
-                                cParam.CheckZone[i] = (byArray[11] == 0x00 ? 0 : Convert.ToInt32(str[(23 - i)].ToString()));
+                                cParam.CheckZone[i] = (byArray[13] == 0x00 ? 0 : Convert.ToInt32(str[(23 - i)].ToString()));
                             }
                         }
                     }
@@ -559,11 +559,11 @@ namespace Base
                         {
                                 if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
                             {
-                                    cParam.CheckZone[i] = (byArray[11] == 0x00 ? 1 : Convert.ToInt32(str[(31 - i)].ToString()));
+                                    cParam.CheckZone[i] = (byArray[14] == 0x00 ? 1 : Convert.ToInt32(str[(31 - i)].ToString()));
                             }
                                 else if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV3Grand)
                             {
-                                    cParam.CheckZone[i] = (byArray[11] == 0x00 ? 0 : Convert.ToInt32(str[(31 - i)].ToString()));
+                                    cParam.CheckZone[i] = (byArray[14] == 0x00 ? 0 : Convert.ToInt32(str[(31 - i)].ToString()));
                             }
                         }
                     }
