@@ -180,8 +180,8 @@ namespace Base
                             DataGrid.Rows[BaseLine + i].Cells[nLinet].Value = Convert.ToBoolean(Convert.ToInt32(strT[31 - i].ToString()));
                 }
 
-                // The second block's threshold sets row 41+offset. The fallback on infoCountData
-                // still writes row 4, which is the first block's row.
+                // The second block's threshold, and for Grand its fallback on infoCountData, set
+                // row 41+offset.
                 nTime = 0;
                 for (int i = 0; i < 4; i++)
                     nTime += byArray[15 + i];
@@ -190,7 +190,7 @@ namespace Base
                 else
                     if (Typ == TypeDeviceGM.GMV2Grand || Typ == TypeDeviceGM.GMV3Grand)
                     if (infoCountData != null && nTime >= infoCountData[0])
-                        DataGrid.Rows[4].Cells[nLinet].Value = true;
+                        DataGrid.Rows[41 + BaseLineMeg].Cells[nLinet].Value = true;
                 // The PU "all" flag for the second block sits one row above its base, at
                 // 19+offset.
                 if (Typ == TypeDeviceGM.GMV2_PU || Typ == TypeDeviceGM.GMV3_PU)
@@ -215,12 +215,12 @@ namespace Base
                 string strBinaryArray = null;
                 string strBinArr = null;
                 // Byte 8 is the high part, unpadded. Byte 7 is the low part, padded to 8 bits, so
-                // the two together form a 16-bit binary number. If byte 7 is 0 it contributes only
-                // "00", which changes the value when byte 8 is nonzero.
+                // the two together form a 16-bit binary number. If byte 7 is 0 it contributes
+                // eight zeros.
                 if (byArray[8] != 0)
                     strBinaryArray += Convert.ToString(byArray[8], 2);
                 if (byArray[7] == 0)
-                    strBinaryArray += "00";
+                    strBinaryArray += "00000000";
                 else
                 {
                     for (int i = 0; i < 8 - Convert.ToString(byArray[7], 2).Length; i++)
@@ -648,8 +648,8 @@ namespace Base
                             {
                                 // Type codes up to 45 take a zero-padded or space-separated
                                 // number. Above 45, byte 9 adds a suffix: 1..8 gives "(Kn)",
-                                // 81..88 gives "(T" plus its first digit, which is always 8, and 0
-                                // gives "(KC)".
+                                // 81..88 gives "(T" plus its second digit, the telephone number,
+                                // and 0 gives "(KC)".
                                 if (byArray[7] <= 45)
                                     if (byArray[8] < 10)
                                         cell.Value = DescriptionDevice.NameStateApc[byArray[7]] + "0" + byArray[8].ToString();
@@ -664,7 +664,7 @@ namespace Base
                                     {
                                         string checkLine = byArray[9].ToString();
                                         if (!String.IsNullOrEmpty(checkLine) && checkLine.Length > 0)
-                                            cell.Value = cell.Value?.ToString() + "(T" + checkLine[0].ToString() + ")";
+                                            cell.Value = cell.Value?.ToString() + "(T" + checkLine[1].ToString() + ")";
                                         else
                                             cell.Value = cell.Value?.ToString() + "(T)";
                                     }
@@ -762,7 +762,7 @@ namespace Base
                                         {
                                             string checkLine = byArray[9].ToString();
                                             if (!String.IsNullOrEmpty(checkLine) && checkLine.Length > 0)
-                                                cell.Value = cell.Value?.ToString() + "(T" + checkLine[0].ToString() + ")";
+                                                cell.Value = cell.Value?.ToString() + "(T" + checkLine[1].ToString() + ")";
                                             else
                                                 cell.Value = cell.Value?.ToString() + "(T)";
                                         }
@@ -880,7 +880,7 @@ namespace Base
                                     {
                                         string checkLine = byArray[9].ToString();
                                         if (!String.IsNullOrEmpty(checkLine) && checkLine.Length > 0)
-                                            cell.Value = cell.Value?.ToString() + "(T" + checkLine[0].ToString() + ")";
+                                            cell.Value = cell.Value?.ToString() + "(T" + checkLine[1].ToString() + ")";
                                         else
                                             cell.Value = cell.Value?.ToString() + "(T)";
                                     }
