@@ -145,15 +145,15 @@ namespace Base
                                         celltext.Value = DescriptionDevice.NameStateApc[byArray[7]] + "0" + byArray[8].ToString();
 
                                     // Byte 9 gives the source of control: 1..8 a key number,
-                                    // 81..88 a telephone whose first digit is shown (85 gives
-                                    // "T8"), 0 a separate mark.
+                                    // 81..88 a telephone whose second digit is shown (85 gives
+                                    // "T5"), 0 a separate mark.
                                     if (byArray[9] >= 1 && byArray[9] <= 8)
                                         celltext.Value = celltext.Value?.ToString() + "(K" + byArray[9].ToString() + ")";
                                     else if (byArray[9] >= 81 && byArray[9] <= 88)
                                     {
                                         string strDop = byArray[9].ToString();
                                         if (!String.IsNullOrEmpty(strDop) && strDop.Length > 0)
-                                            celltext.Value = celltext.Value?.ToString() + "(T" + strDop[0].ToString() + ")";
+                                            celltext.Value = celltext.Value?.ToString() + "(T" + strDop[1].ToString() + ")";
                                         else
                                             celltext.Value = celltext.Value?.ToString() + "(T)";
                                     }
@@ -274,13 +274,13 @@ namespace Base
                     {
                         DataForChange.Rows.Add(MyDataRow);
                         // After an append, an even row count means the previous row is shaded,
-                        // giving alternate grey rows starting with the first. Height is reduced
-                        // inside the column loop, so the row loses three pixels per column.
+                        // giving alternate grey rows starting with the first. The shaded row is
+                        // three pixels lower, as on a top insert.
                         if (DataForChange.RowCount % 2 == 0)
                         {
+                            DataForChange.Rows[DataForChange.RowCount - 2].Height -= 3;
                             for (int k = 0; k < DataForChange.ColumnCount; k++)
                             {
-                                DataForChange.Rows[DataForChange.RowCount - 2].Height -= 3;
                                 DataForChange.Rows[DataForChange.RowCount - 2].Cells[k].Style.BackColor = Color.FromArgb(223, 223, 223);
                             }
                         }
@@ -394,9 +394,8 @@ namespace Base
         {
             byte[] mybyArray = new byte[4];
             // The binary text is cut from the right into 8-bit pieces, so the returned array is
-            // little-endian: 10000 gives 0x10,0x27,0x00,0x00. When fewer than four full bytes
-            // remain, the leftover piece is reused, which repeats the top byte in the unused
-            // positions; for 10000 the third step takes "100111" again.
+            // little-endian: 10000 gives 0x10,0x27,0x00,0x00. Once the leftover piece is taken,
+            // the positions above it are zero.
             string str = Convert.ToString(number, 2);
             for (int i = 1; i < 5; i++)
             {
@@ -409,7 +408,10 @@ namespace Base
                     str = str2;
                 }
                 else
+                {
                     str3 = str;
+                    str = "0";
+                }
                 mybyArray[i - 1] = (byte)Convert.ToInt32(str3, 2);
             }
             return mybyArray;
