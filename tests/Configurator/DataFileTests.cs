@@ -80,6 +80,12 @@ namespace Tests.ConfiguratorTests
                     Config(0x28, 16, 0, 0, 2, 7, 0),
                     // ШС 6 пожарный, флаги 0x41, сирена "НЕТ"
                     Config(5, 1, 0, 0x41, 0, 0, 0, 0, 1),
+                    // ключ 1: ШС 1..8 нет, ШС 9
+                    Config(0x2A, 0, 0, 0, 0, 0x00, 0x01, 0, 0),
+                    // телефон 1: сумма байтов второго блока признаков - 16, по числу ШС;
+                    // параметр оповещения: байт 7 - 0, байт 8 - 1, то есть 0x0100, показан в десять раз больше
+                    Config(208, 0, 0, 0, 0, 0, 0, 0, 0, 0x10, 0, 0, 0),
+                    Config(216, 0x00, 0x01),
                     LogRecord(1, 5, 3, m_Time1),
                     LogRecord(1, 7, 12, m_Time2));
 
@@ -97,6 +103,12 @@ namespace Tests.ConfiguratorTests
                 DataGridView grid = form.m_ListDataGrid[2];
                 Assert.Equal(new object[] { false, true, false, false, true, true, false, true, false },
                              new[] { 1, 2, 3, 4, 11, 13, 16, 17, 18 }.Select(row => grid.Rows[row].Cells[5].Value).ToArray());
+                ParameterKey key = form.m_ReadData.GetTypeKeyForDevice(0).Get(0);
+                Assert.Equal(new[] { 0, 1, 0 }, new[] { key.CheckZone[7], key.CheckZone[8], key.CheckZone[9] });
+                Assert.Equal(new object[] { true, false }, new[] { 22, 23 }.Select(row => form.m_ListDataGrid[5].Rows[row].Cells[0].Value).ToArray());
+                // Признак "все" второго блока - строка 41; первого (строка 4) не тронут
+                Assert.Equal(new object[] { false, true, true }, new[] { 4, 41, 46 }.Select(row => form.m_ListDataGrid[10].Rows[row].Cells[0].Value).ToArray());
+                Assert.Equal(2560, form.m_ListDataGrid[11].Rows[1].Cells[0].Value);
                 DataGridView log = form.m_ListDataGrid[12];
                 Assert.Equal(3, log.RowCount);
                 AssertLogTime(log.Rows[0], 0, m_Time2);
@@ -194,6 +206,8 @@ namespace Tests.ConfiguratorTests
                     Reply(0x9F, 0x02, 0, 5, 1, 3, 4),
                     Config(0x28, 0, 0, 0, 10, 0, 0),
                     Config(130, 1),
+                    // ключ 1: сирена 5 минут; ШС 1..8 - 0 (все), ШС 9, 24, 25
+                    Config(0x2A, 2, 0, 0, 0, 0x00, 0x01, 0x80, 0x01),
                     LogRecord(2, 5, 3, m_Time1),
                     LogRecord(0, 7, 12, m_Time2));
 
@@ -202,6 +216,18 @@ namespace Tests.ConfiguratorTests
                 Assert.Equal(DescriptionTypDevice.NameDevice[(int)NumberDeviceDescription.eGM3], form.m_StatusStrip.Items[5].Text);
                 Assert.Equal(new List<int> { 0, 3, 0, 0, 14, 0, 0, 0, 0 }, form.m_InfoCountData);
                 Assert.Equal("БУПУ+РИП", form.m_ListDataGrid[0].Rows[1].Cells[0].Value);
+                // Модель ключа - та же строка тактики и те же ШС 9..30, что в гриде
+                DataGridView gridKey = form.m_ListDataGrid[4];
+                ParameterKey key = form.m_ReadData.GetTypeKeyForDevice(0).Get(0);
+                Assert.Equal(TypeKeyDevice.m_Siren_5m, key.Key);
+                Assert.Equal(true, gridKey.Rows[4].Cells[0].Value);
+                Assert.Equal(4, key.nIndex);
+                for (int i = 8; i < 30; i++)
+                {
+                    bool bZone = i == 8 || i == 23 || i == 24;
+                    Assert.Equal(bZone, gridKey.Rows[State.usOffsetForShKeyMAG + i].Cells[0].Value);
+                    Assert.Equal(bZone ? 1 : 0, key.CheckZone[i]);
+                }
                 DataGridView log = form.m_ListDataGrid[9];
                 Assert.Equal(3, log.RowCount);
                 Assert.Equal(2, log.Rows[0].Cells[0].Value);
