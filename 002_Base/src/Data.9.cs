@@ -23,7 +23,8 @@ namespace Base
             try
             {
                 // Only the key set selected by State.offsetForSaveKey is cleared; the other set
-                // keeps its entries. The 30 * 8 = 240 slots match the 8 x 30 index grid.
+                // keeps its entries. The main set has 30 * 8 = 240 slots (8 x 30 index grid), the
+                // port set 256 (8 x 32), as FindKeyTM fills them.
                 if (State.offsetForSaveKey == 0)
                 {
                     for (t = 0; t < 30 * 8; t++)
@@ -34,10 +35,10 @@ namespace Base
                 }
                 else
                 {
-                    for (t = 0; t < 30 * 8; t++)
+                    for (t = 0; t < 256; t++)
                         ArrayPortRepitionKeyTm[t] = null;
                     for (int i = 0; i < 8; i++)
-                        for (int j = 0; j < 30; j++)
+                        for (int j = 0; j < 32; j++)
                             ArrayPortKeyTmIndex[i, j] = null;
                 }
             }

@@ -227,6 +227,24 @@ namespace Tests.BaseTests
         }
 
         [Fact]
+        public void ClearFindKeyTmEmptiesThePortKeySet()
+        {
+            ClearErrorFile();
+            ReadData data = new ReadData(TypeDeviceGM.GMV2Grand);
+            State.offsetForSaveKey = 33;
+            // 241 codes, the last again for port 1, key 1: it takes a slot past 240
+            for (int i = 0; i <= 240; i++)
+                Assert.False(data.FindKeyTM("00-00-00-00-00-" + i.ToString("X2"), i % 8, i / 8 % 30));
+            Assert.True(data.FindKeyTM("00-00-00-00-00-F0", 0, 0));
+
+            data.ClearFindKeyTm();
+
+            Assert.False(data.FindKeyTM("00-00-00-00-00-F0", 0, 0));
+            State.offsetForSaveKey = 0;
+            AssertNoError();
+        }
+
+        [Fact]
         public void KeysAndHexTextBecomeBytes()
         {
             ClearErrorFile();
