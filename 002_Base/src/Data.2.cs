@@ -1145,9 +1145,8 @@ namespace Base
                                             else if (State.offsetForSaveKey == 33)
                                             {
                                                 // With offset 33 on Grand, the empty-slot check uses
-                                                // the port arrays for a read from the device. The
-                                                // BPO path still clears the main key arrays at the
-                                                // port index.
+                                                // the port arrays, for a read from the device and
+                                                // for the BPO path.
                                                 if (State.bGetKeyFromDevice)
                                                 {
                                                     if (ArrayPortRepitionKeyTm[Convert.ToInt32(ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] != "00-00-00-00-00-00")
@@ -1162,11 +1161,11 @@ namespace Base
                                                 }
                                                 if (State.bGetKeyFromBPODevice)
                                                 {
-                                                    if (ArrayRepitionKeyTm[Convert.ToInt32(ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] != "00-00-00-00-00-00")
+                                                    if (ArrayPortRepitionKeyTm[Convert.ToInt32(ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] != "00-00-00-00-00-00")
                                                     {
-                                                        ArrayKeyTm[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
-                                                        ArrayRepitionKeyTm[Convert.ToInt32(ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] = null;
-                                                        ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
+                                                        ArrayPortKeyTm[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
+                                                        ArrayPortRepitionKeyTm[Convert.ToInt32(ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] = null;
+                                                        ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
                                                         State.bSaveBPOTM = true;
                                                         State.bGetKeyFromBPODevice = false;
                                                         return;

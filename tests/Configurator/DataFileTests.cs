@@ -147,6 +147,17 @@ namespace Tests.ConfiguratorTests
                 Assert.Equal("0A-05-04-03-02-01", ((Passport)form.m_ListDataGrid[6].Rows[1].Cells[4].Value).Number);
                 Assert.Equal("00-00-00-00-00-11", ((Passport)form.m_ListDataGrid[6].Rows[0].Cells[29].Value).Number);
                 Assert.Equal("00-00-00-00-00-22", ((Passport)form.m_ListDataGrid[7].Rows[2].Cells[3].Value).Number);
+
+                // Чтение ключей БПО: пустой слот порта 5, ключ 2 - удаляется ключ порта, ключ ШС5 с тем же номером остается
+                form.LoadDataFile(WriteDataFile("GMV2Grand", Reply(0x9C, 5, 2, 0, 0x01, 0x02, 0x03, 0x04, 0x05, 0x0A), Reply(0x9C, 33 + 5, 2, 0, 0x33, 0, 0, 0, 0, 0)));
+                State.offsetForSaveKey = 33;
+                State.nNumberSh = 5;
+                State.nNumberImemTM = 2;
+                State.bGetKeyFromBPODevice = true;
+                form.m_ReadData.GetData(Reply(0x9C, 33 + 5, 2, 0, 0, 0, 0, 0, 0, 0), TypeDeviceGM.GMV2Grand, form.m_ListDataGrid, form.m_InfoCountData);
+                Assert.Null(form.m_ReadData.GetKeyTM(1, 4));
+                State.offsetForSaveKey = 0;
+                Assert.Equal("0A-05-04-03-02-01", form.m_ReadData.GetKeyTM(1, 4));
                 FormMainTests.AssertNoError();
             }
         }
