@@ -457,9 +457,9 @@ namespace Base
                                     break;
                                 }
                                 // The dedup key is the decimal text of bytes 7, 8 and 10..13
-                                // joined without a separator. Byte 9 is left out of the key.
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                  byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                // joined with spaces. Byte 9 is left out of the key.
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                  byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if (!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
@@ -925,8 +925,8 @@ namespace Base
                                     State.bReadLog = true;
                                     break;
                                 }
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                  byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                  byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if (!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
@@ -1564,8 +1564,8 @@ namespace Base
                                         State.bReadLog = true;
                                         break;
                                     }
-                                    String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                      byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                    String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                      byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                     if (!Time.Contains(m_sValue))
                                     {
                                         Time.Add(m_sValue);
@@ -1723,8 +1723,8 @@ namespace Base
                                 {
                                     break;
                                 }
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                      byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                      byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if(!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
@@ -2529,8 +2529,8 @@ namespace Base
                                     State.bReadLog = true;
                                     break;
                                 }
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                      byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                      byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if (!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);

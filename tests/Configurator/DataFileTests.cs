@@ -163,6 +163,24 @@ namespace Tests.ConfiguratorTests
         }
 
         [Fact]
+        public void LogReadShowsRecordsWhoseBytesJoinToTheSameText()
+        {
+            TypeDeviceGM[] families = { TypeDeviceGM.GMV2Mag, TypeDeviceGM.GMV2Grand, TypeDeviceGM.GMV2_PU };
+            int[] logs = { 9, 12, 6 };
+            for (int index = 0; index < families.Length; index++)
+            {
+                using (FormMain form = FormMainTests.NewWindow(families[index]))
+                {
+                    // Короткий ответ 0x86 начинает чтение журнала; события 1 (ШС 12) и 11 (ШС 2) - разные записи
+                    form.LoadDataFile(WriteDataFile(families[index].ToString(), Reply(0x86), LogRecord(1, 1, 12, m_Time1), LogRecord(1, 11, 2, m_Time1)));
+
+                    Assert.Equal(3, form.m_ListDataGrid[logs[index]].RowCount);
+                    FormMainTests.AssertNoError();
+                }
+            }
+        }
+
+        [Fact]
         public void PuFileShowsIdentificationConfigurationAndLog()
         {
             using (FormMain form = FormMainTests.NewWindow(TypeDeviceGM.GMV2_PU))
