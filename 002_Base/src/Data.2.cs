@@ -614,8 +614,8 @@ namespace Base
                                             {
                                                 CError.WriteProtocolFile(" Чтение ключа ТМ " + sKeyTM + " ШС" + byArray[6].ToString() + " ТМ" + byArray[7].ToString());
                                             }
-                                            // On PU only zones 1 and 2 hold keys in the group
-                                            // grid.
+                                            // On PU only zone 1 holds keys: the group grid and
+                                            // ArrayKeyTm have one column.
                                             if (State.nNumberSh < 2)
                                             {
                                                 PassportEdit passportEdit = ListDataGrid[(Int32)NumberDataGride.eChoseGroup].EditingControl as PassportEdit;
@@ -850,12 +850,11 @@ namespace Base
                                         }
                                         else if (State.bSaveConfig || State.bSaveConfigDelay)
                                         {
-                                            // The delay flag is set to true when it is already
-                                            // true and is never cleared here, so a delayed save
-                                            // stays flagged as delayed.
+                                            // The delayed flag is turned into a running save with
+                                            // the first confirmation.
                                             if (State.bSaveConfigDelay)
                                             {
-                                                State.bSaveConfigDelay = true;
+                                                State.bSaveConfigDelay = false;
                                             }
                                             State.bSaveConfig = true;
 

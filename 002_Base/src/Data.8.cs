@@ -399,9 +399,9 @@ namespace Base
                     DataGridData = ListDataGrid[11];
 
                     // Rows up to 1 + State.m_nOffsetIndexDeviseGSMV3 stay empty. The next row is
-                    // labelled "Магистр", and the rows after it are numbered from 1. Rows below
-                    // index 12 get a leading zero. For example, with an offset of 0, row 3 gets
-                    // "01", row 11 gets "09" and row 12 gets "10".
+                    // labelled "Магистр", and the rows after it are numbered from 1. Numbers below
+                    // 10 get a leading zero. For example, with an offset of 0, row 3 gets "01",
+                    // row 11 gets "09" and row 12 gets "10".
                     for (COUNT_ROW = 0; COUNT_ROW < DataGridData.RowCount; COUNT_ROW++)
                         if (COUNT_ROW > 1 + State.m_nOffsetIndexDeviseGSMV3)
                         {
@@ -409,7 +409,7 @@ namespace Base
                             if (COUNT_ROW > 2 + State.m_nOffsetIndexDeviseGSMV3)
                             {
                                 Description = (COUNT_ROW - 2 - State.m_nOffsetIndexDeviseGSMV3).ToString();
-                                if (COUNT_ROW < 12)
+                                if (COUNT_ROW - 2 - State.m_nOffsetIndexDeviseGSMV3 < 10)
                                     Description = "0" + (COUNT_ROW - 2 - State.m_nOffsetIndexDeviseGSMV3).ToString();
                             }
                             DataGridData.Rows[COUNT_ROW].Cells[0].Value = Description;
