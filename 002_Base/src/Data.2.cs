@@ -457,9 +457,9 @@ namespace Base
                                     break;
                                 }
                                 // The dedup key is the decimal text of bytes 7, 8 and 10..13
-                                // joined without a separator. Byte 9 is left out of the key.
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                  byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                // joined with spaces. Byte 9 is left out of the key.
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                  byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if (!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
@@ -614,8 +614,8 @@ namespace Base
                                             {
                                                 CError.WriteProtocolFile(" Чтение ключа ТМ " + sKeyTM + " ШС" + byArray[6].ToString() + " ТМ" + byArray[7].ToString());
                                             }
-                                            // On PU only zones 1 and 2 hold keys in the group
-                                            // grid.
+                                            // On PU only zone 1 holds keys: the group grid and
+                                            // ArrayKeyTm have one column.
                                             if (State.nNumberSh < 2)
                                             {
                                                 PassportEdit passportEdit = ListDataGrid[(Int32)NumberDataGride.eChoseGroup].EditingControl as PassportEdit;
@@ -850,12 +850,11 @@ namespace Base
                                         }
                                         else if (State.bSaveConfig || State.bSaveConfigDelay)
                                         {
-                                            // The delay flag is set to true when it is already
-                                            // true and is never cleared here, so a delayed save
-                                            // stays flagged as delayed.
+                                            // The delayed flag is turned into a running save with
+                                            // the first confirmation.
                                             if (State.bSaveConfigDelay)
                                             {
-                                                State.bSaveConfigDelay = true;
+                                                State.bSaveConfigDelay = false;
                                             }
                                             State.bSaveConfig = true;
 
@@ -925,8 +924,8 @@ namespace Base
                                     State.bReadLog = true;
                                     break;
                                 }
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                  byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                  byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if (!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
@@ -1145,9 +1144,8 @@ namespace Base
                                             else if (State.offsetForSaveKey == 33)
                                             {
                                                 // With offset 33 on Grand, the empty-slot check uses
-                                                // the port arrays for a read from the device. The
-                                                // BPO path still clears the main key arrays at the
-                                                // port index.
+                                                // the port arrays, for a read from the device and
+                                                // for the BPO path.
                                                 if (State.bGetKeyFromDevice)
                                                 {
                                                     if (ArrayPortRepitionKeyTm[Convert.ToInt32(ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] != "00-00-00-00-00-00")
@@ -1162,11 +1160,11 @@ namespace Base
                                                 }
                                                 if (State.bGetKeyFromBPODevice)
                                                 {
-                                                    if (ArrayRepitionKeyTm[Convert.ToInt32(ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] != "00-00-00-00-00-00")
+                                                    if (ArrayPortRepitionKeyTm[Convert.ToInt32(ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] != "00-00-00-00-00-00")
                                                     {
-                                                        ArrayKeyTm[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
-                                                        ArrayRepitionKeyTm[Convert.ToInt32(ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] = null;
-                                                        ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
+                                                        ArrayPortKeyTm[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
+                                                        ArrayPortRepitionKeyTm[Convert.ToInt32(ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1])] = null;
+                                                        ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - State.offsetForSaveKey - 1] = null;
                                                         State.bSaveBPOTM = true;
                                                         State.bGetKeyFromBPODevice = false;
                                                         return;
@@ -1565,8 +1563,8 @@ namespace Base
                                         State.bReadLog = true;
                                         break;
                                     }
-                                    String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                      byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                    String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                      byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                     if (!Time.Contains(m_sValue))
                                     {
                                         Time.Add(m_sValue);
@@ -1724,8 +1722,8 @@ namespace Base
                                 {
                                     break;
                                 }
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                      byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                      byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if(!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
@@ -2530,8 +2528,8 @@ namespace Base
                                     State.bReadLog = true;
                                     break;
                                 }
-                                String m_sValue = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() +
-                                                      byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                                String m_sValue = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " +
+                                                      byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
                                 if (!Time.Contains(m_sValue))
                                 {
                                     Time.Add(m_sValue);
