@@ -75,9 +75,9 @@ namespace Base
                             string strconfig = ListDataGridLocal.Rows[index1].Cells[index2].Value.ToString();
                             if (index2 == 0)
                             {
-                                // The zone count must be 0..30; outside that range V2 writes 30
-                                // and V3 writes 0, the same defaults the read path uses.
-                                if ((Convert.ToInt32(strconfig, 10) < 0) || (Convert.ToInt32(strconfig, 10) > 30))
+                                // The zone count must be 0..30; for an empty or out-of-range count V2
+                                // writes 30 and V3 writes 0, the same defaults the read path uses.
+                                if (string.IsNullOrEmpty(strconfig) || (Convert.ToInt32(strconfig, 10) < 0) || (Convert.ToInt32(strconfig, 10) > 30))
                                 {
                                     if (Typ == TypeDeviceGM.GMV2Grand)
                                     {
@@ -91,7 +91,7 @@ namespace Base
                             }
                             else if (index2 == 2)
                             {
-                                if ((Convert.ToInt32(strconfig, 10) < 0) || (Convert.ToInt32(strconfig, 10) > 32))
+                                if (string.IsNullOrEmpty(strconfig) || (Convert.ToInt32(strconfig, 10) < 0) || (Convert.ToInt32(strconfig, 10) > 32))
                                 {
                                     strconfig = "0";
                                 }
@@ -152,7 +152,12 @@ namespace Base
                             if (index6 > 11)
                             {
                                 strconfig = ListDataGridLocal.Rows[7 + index6].Cells[index5].Value.ToString();
-                                // Items 12 and 13 are capped at 250 and item 14 at 2500.
+                                // An empty item is written as 0; items 12 and 13 are capped at 250
+                                // and item 14 at 2500.
+                                if (string.IsNullOrEmpty(strconfig))
+                                {
+                                    strconfig = "0";
+                                }
                                 if ((index6 > 11) && (index6 < 14))
                                 {
                                     if (Convert.ToInt32(strconfig, 10) > 250)
@@ -1066,13 +1071,13 @@ namespace Base
                             cls_SystemInterfice.UpdateText(NewDlgProgress.label1, "Сохранение расширенных Параметров GSM");
                             strItemConfig = "item" + indexItem.ToString();
                             string strconfig = infoData.GetExternTextPUForGSM(indexItem);
-                            // Items 0..2 come from the grid; later items come from the grid only
-                            // when their zone is visible, otherwise infoData supplies the text.
+                            // Items 0..2, and later items whose zone is visible, come from the grid
+                            // when the cell holds a value; otherwise infoData supplies the text.
                             if ((indexItem < 3) && (ListDataGridLocal.Rows[indexItem].Cells[0].Value != null))
                             {
                                 strconfig = ListDataGridLocal.Rows[indexItem].Cells[0].Value.ToString();
                             }
-                            else if ((indexItem > 2) && infoData.IsVisibleExternZonePU(indexItem - 3))
+                            else if ((indexItem > 2) && infoData.IsVisibleExternZonePU(indexItem - 3) && (ListDataGridLocal.Rows[indexItem].Cells[0].Value != null))
                             {
                                 strconfig = ListDataGridLocal.Rows[indexItem].Cells[0].Value.ToString().TrimEnd();
                             }
@@ -1691,8 +1696,12 @@ namespace Base
                             }
                             if (indexItem > 11)
                             {
-                                // Items 12 and 13 are capped at 250 and item 14 at 2500, the same
-                                // limits the save path applies.
+                                // An empty item reads as 0; items 12 and 13 are capped at 250 and
+                                // item 14 at 2500, the same limits the save path applies.
+                                if (string.IsNullOrEmpty(strconfig))
+                                {
+                                    strconfig = "0";
+                                }
                                 if ((indexItem > 11) && (indexItem < 14))
                                 {
                                     if (Convert.ToInt32(strconfig, 10) > 250)

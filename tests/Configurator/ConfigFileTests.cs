@@ -61,6 +61,7 @@ namespace Tests.ConfiguratorTests
                 {
                     edit(form);
                     form.SaveConfig(strPath);
+                    FormMainTests.AssertNoError();
                     FormMain formRead = NewWindow(typeDevice);
                     formRead.OpenConfig(strPath);
                     for (int index = 0; index < form.m_ListDataGrid.Count; index++)
@@ -114,6 +115,18 @@ namespace Tests.ConfiguratorTests
                 Assert.True(form.m_ListDataGrid[4].Columns[18].Visible);
                 Assert.False(form.m_ListDataGrid[4].Columns[19].Visible);
             }
+            // Пустые число ШС, номер и параметр ШС пишутся, как читаются пустыми: 30, 00 и 0
+            using (FormMain form = SaveAndOpen(TypeDeviceGM.GMV2Grand, delegate(FormMain edit)
+            {
+                Set(edit, 0, 0, 0, "");
+                Set(edit, 0, 0, 2, "");
+                Set(edit, 2, 19, 5, "");
+            }))
+            {
+                Assert.Equal("30", form.m_ListDataGrid[0].Rows[0].Cells[0].Value);
+                Assert.Equal("00", form.m_ListDataGrid[0].Rows[0].Cells[2].Value);
+                Assert.Equal("0", form.m_ListDataGrid[2].Rows[19].Cells[5].Value);
+            }
         }
 
         [Fact]
@@ -165,6 +178,9 @@ namespace Tests.ConfiguratorTests
                 Set(edit, 4, 11, 0, true);
                 Set(edit, 5, 2, 1, true);
                 Set(edit, 3, 1, 0, new Passport("01-02-03-04-05-06"));
+                // С блоком автодозвона пишутся имена линий для SMS; имя линии 1 не задано - пишется имя по умолчанию
+                Set(edit, 1, 3, 0, "Блок Автодозвона");
+                Set(edit, 8, 3, 0, null);
                 Assert.Equal(TypeRelayDevice.m_Fire, edit.m_ReadData.GetTypeRelayForDevice(2).Get(1).Relay);
             }))
             {
@@ -172,6 +188,7 @@ namespace Tests.ConfiguratorTests
                 Assert.Equal(TypeRelayDevice.m_Fire, form.m_ReadData.GetTypeRelayForDevice(2).Get(1).Relay);
                 Assert.Equal(TypeKeyDevice.m_Siren_Const, form.m_ReadData.GetTypeKey(1));
                 Assert.Equal("Блок2\nРеле5", form.m_ListDataGrid[4].Columns[4].HeaderText);
+                Assert.Equal("01", form.m_ListDataGrid[8].Rows[3].Cells[0].Value);
             }
         }
 
@@ -359,7 +376,8 @@ namespace Tests.ConfiguratorTests
                 }
 
                 // Файл ГМ старой версии: модуль реле - число; число ШС вне 0..30; неизвестное имя блока
-                WriteIni(strPath, "[Version]\nNumber=1.0.3.2\n[ModificationDevice]\nParam0=45\nParam1=1\n[Devices]\nDevice1=Блок Реле\nDevice2=Блок Сирен\n");
+                // Задержка реле 1 пуста; прочих задержек и уровней ШС в файле нет
+                WriteIni(strPath, "[Version]\nNumber=1.0.3.2\n[ModificationDevice]\nParam0=45\nParam1=1\n[Devices]\nDevice1=Блок Реле\nDevice2=Блок Сирен\n[Relay0]\nParam2=\n");
                 using (FormMain form = NewWindow(TypeDeviceGM.GMV2Grand))
                 {
                     form.OpenConfig(strPath);
@@ -371,6 +389,10 @@ namespace Tests.ConfiguratorTests
                     // основной блок 3 + 4 реле модуля, блок реле 8
                     Assert.True(form.m_ListDataGrid[4].Columns[14].Visible);
                     Assert.False(form.m_ListDataGrid[4].Columns[15].Visible);
+                    Assert.Equal("0", form.m_ListDataGrid[4].Rows[9].Cells[0].Value);
+                    Assert.Equal("0", form.m_ListDataGrid[4].Rows[10].Cells[1].Value);
+                    Assert.Equal("0", form.m_ListDataGrid[2].Rows[19].Cells[0].Value);
+                    FormMainTests.AssertNoError();
                 }
                 using (FormMain form = NewWindow(TypeDeviceGM.GMV3Grand))
                 {
