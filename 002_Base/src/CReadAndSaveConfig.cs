@@ -1643,7 +1643,10 @@ namespace Base
                                 TypeShDevice typeSH = TypeShDevice.m_Not_used;
                                 int indexRow = 4;
                                 int indexColor = 3;
-                                ListDataGridLocal.Rows[1].Cells[indexSH].Value = false;
+                                for (int indexClear = 1; indexClear < 5; indexClear++)
+                                {
+                                    ListDataGridLocal.Rows[indexClear].Cells[indexSH].Value = false;
+                                }
                                 if (strconfig == "m_Protective")
                                 {
                                     indexRow = 1;
@@ -1963,9 +1966,8 @@ namespace Base
                             string strconfig = ini.ReadString(strGroupConfig, strItemConfig, strDefault);
                             if (indexItem == 0)
                             {
-                                // Rows 1..10 are cleared as the key type radio group; the m_Fault
-                                // type uses row 12, which is outside this range.
-                                for (int indexClear = 1; indexClear < 11; indexClear++)
+                                // Rows 1..12 are cleared as the key type radio group.
+                                for (int indexClear = 1; indexClear < 13; indexClear++)
                                 {
                                     ListDataGridLocal.Rows[indexClear].Cells[indexKey].Value = false;
                                 }
@@ -4115,8 +4117,8 @@ namespace Base
                             hsEdit = new HsEdit();
                         }
                         HS hs = ListDataGrid.Rows[indexTelefon].Cells[indexItem].Value as HS;
-                        // If no shield is ticked, the cell is left as it was.
-                        if (bAnyChecked)
+                        // If no shield is ticked, an HS already in the cell has all its shields cleared.
+                        if (bAnyChecked || (hs != null))
                         {
                             if (hs == null)
                             {
@@ -4159,7 +4161,7 @@ namespace Base
                                 hs.Number27 = statesSH[27];
                                 hs.Number28 = statesSH[28];
                                 hs.Number29 = statesSH[29];
-                                hs.IsChanged = true;
+                                hs.IsChanged = bAnyChecked;
                             }
                             hsEdit.SetupControls(hs);
                             ListDataGrid.Rows[indexTelefon].Cells[indexItem].Value = hs;
