@@ -88,10 +88,9 @@ namespace Base
                     // through 159 use base 128 instead, so 137 gives 9. This keeps the PU rows
                     // contiguous across that boundary.
                     iSwitch = byArray[6] - 127;
-                    // This range test runs first, so it catches every address from 137 to 159.
-                    // Address 160 on GMV3_PU falls outside it and reaches the wrap to slot 0
-                    // below.
-                    if (byArray[6] >= 137 && byArray[6] < 160)
+                    // The range test covers addresses 137 to 159 except 148 on GMV2_PU, which,
+                    // like address 160 on GMV3_PU, wraps to slot 0 below.
+                    if (byArray[6] >= 137 && byArray[6] < 160 && !(Typ == TypeDeviceGM.GMV2_PU && byArray[6] == 148))
                         iSwitch = byArray[6] - 128;
                     else if (Typ == TypeDeviceGM.GMV2_PU && byArray[6] == 148)
                         iSwitch = 0;

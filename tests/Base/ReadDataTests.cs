@@ -46,6 +46,27 @@ namespace Tests.BaseTests
             return frame;
         }
 
+        // A configuration reply 0x8D: byte 6 the block, then its data (13 bytes in all)
+        private static byte[] Config(params byte[] byData)
+        {
+            byte[] byBlock = new byte[13];
+            byData.CopyTo(byBlock, 0);
+            return ConfiguratorTests.DataFileTests.Reply(0x8D, byBlock);
+        }
+
+        // Configuration replies as a configuration read takes them: each is the block asked for
+        private static void ReadConfig(ReadData data, TypeDeviceGM type, List<DataGridView> grids, params byte[][] replies)
+        {
+            State.ResetDefaultState(type);
+            State.bLoadConfig = true;
+            foreach (byte[] reply in replies)
+            {
+                State.nNumberSh = reply[6];
+                Assert.True(data.GetData(reply, type, grids, new List<int> { 0, 0, 0, 0, 0, 0, 0, 0, 0 }));
+            }
+            State.bLoadConfig = false;
+        }
+
         [Fact]
         public void DefaultDeviceFillsTheMagGrids()
         {
@@ -107,6 +128,22 @@ namespace Tests.BaseTests
                 Assert.Equal(0, data.GetTypeRelayForDevice(i).Count());
                 Assert.Equal(0, data.GetTypeKeyForDevice(i).Count());
             }
+            AssertNoError();
+        }
+
+        [Fact]
+        public void PuBlockRepliesFillTheirSlot()
+        {
+            ClearErrorFile();
+            // GMV2_PU: blocks 137..159 are slots 9..31, but block 148 is slot 0; code 7 is a keyboard
+            List<DataGridView> grids = new List<DataGridView> { TextGrid(1, 1), TextGrid(33, 1), TextGrid(8, 1) };
+            ReadData data = new ReadData(TypeDeviceGM.GMV2_PU);
+
+            ReadConfig(data, TypeDeviceGM.GMV2_PU, grids, Config(148, 7), Config(149, 7));
+
+            Assert.Equal(new[] { 0, 21 }, Enumerable.Range(0, 33).Where(row => grids[1].Rows[row].Cells[0].Value != null));
+            Assert.Equal(DescriptionTypDevice.NameTypeDevicePU[0], grids[1].Rows[0].Cells[0].Value);
+            Assert.Equal(TypeDeviceInputLineGMPU.eKeyBoard, data.GetTypeDeviceInputLinePU(0));
             AssertNoError();
         }
 
