@@ -174,14 +174,14 @@ namespace Base
                 if (Type == TypeDeviceGM.GMV2Grand)
                 {
                     // Every function checkbox in this column is cleared first, so that exactly one
-                    // function row ends up checked. Grand uses grid rows 1 to 8, the other models
-                    // rows 1 to 6.
+                    // function row ends up checked. Grand uses grid rows 1 to 8, Mag rows 1 to 9,
+                    // PU rows 1 to 6.
                     for (int index = 0; index < 8; index++)
                         dataGridView.Rows[index + 1].Cells[nNumberRelay].Value = false;
                 }
                 else
                 {
-                    for (int index = 0; index < 6; index++)
+                    for (int index = 0; index < ((Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag) ? 9 : 6); index++)
                         dataGridView.Rows[index + 1].Cells[nNumberRelay].Value = false;
                 }
 
@@ -317,7 +317,7 @@ namespace Base
                         if (pRelay != null)
                         {
                             pRelay.Relay = TypeRelayDevice.m_Technological;
-                            pRelay.nIndex = 3;
+                            pRelay.nIndex = nIndeTechn;
                         }
                     }
                 }
@@ -327,9 +327,9 @@ namespace Base
                 {
                     SetTypeRelay(nNumberRelay, TypeRelayDevice.m_Attention);
                     int nIndAttention = 2;
-                    // Attention sits in row 2 on PU panels, row 10 on Mag and row 5 on Grand.
+                    // Attention sits in row 2 on PU panels, row 6 on Mag and row 5 on Grand.
                     if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
-                        nIndAttention = 10;
+                        nIndAttention = 6;
                     else if (Type == TypeDeviceGM.GMV2Grand)
                         nIndAttention = 5;
 
@@ -355,7 +355,8 @@ namespace Base
                         nIndStart = 7;
 
                     dataGridView.Rows[nIndStart].Cells[nNumberRelay].Value = true;
-                    if (Type == TypeDeviceGM.GMV2_PU || Type == TypeDeviceGM.GMV3_PU || Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
+                    if (Type == TypeDeviceGM.GMV2_PU || Type == TypeDeviceGM.GMV3_PU || Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag ||
+                        Type == TypeDeviceGM.GMV2Grand)
                     {
                         if (pRelay != null)
                         {
@@ -376,7 +377,8 @@ namespace Base
                         nIndStarting = 8;
 
                     dataGridView.Rows[nIndStarting].Cells[nNumberRelay].Value = true;
-                    if (Type == TypeDeviceGM.GMV2_PU || Type == TypeDeviceGM.GMV3_PU || Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag)
+                    if (Type == TypeDeviceGM.GMV2_PU || Type == TypeDeviceGM.GMV3_PU || Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag ||
+                        Type == TypeDeviceGM.GMV2Grand)
                     {
                         if (pRelay != null)
                         {
@@ -389,14 +391,14 @@ namespace Base
 
 
                 //верхний уровень
-                if (Type != TypeDeviceGM.GMV2Mag || Type != TypeDeviceGM.GMV3Mag)
+                if (Type != TypeDeviceGM.GMV2Mag && Type != TypeDeviceGM.GMV3Mag)
                 {
                     int nIndUpLevel = 7;
                     if (Type == TypeDeviceGM.GMV2Grand)
                         nIndUpLevel = 8;
 
                     // Any non-zero value in byte 10 checks the upper-level box. On PU panels it
-                    // goes in row 7, on Grand in row 8.
+                    // goes in row 7, on Grand in row 8; Mag panels have no such row.
                     dataGridView.Rows[nIndUpLevel].Cells[nNumberRelay].Value =
                    (byArray[10] == 0) ? false : true;
 
@@ -412,11 +414,11 @@ namespace Base
 
                 // Delay and value go into rows nIndex+1 and nIndex+2. For example, on Grand nIndex
                 // is 8, so byte 8 lands in row 9 and byte 9 in row 10. On PU panels they land in
-                // rows 8 and 9.
+                // rows 8 and 9, on Mag in rows 10 and 11.
                 int nIndex = 7;
                 if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV3Mag ||
                     Type == TypeDeviceGM.GMV2Grand)
-                    nIndex = 8;
+                    nIndex = (Type == TypeDeviceGM.GMV2Grand) ? 8 : 9;
 
 
                 for (int i = 1; i < 3; i++)

@@ -67,6 +67,12 @@ namespace Tests.BaseTests
             State.bLoadConfig = false;
         }
 
+        // The checked rows among rows 1..nRows of a column
+        private static int[] CheckedRows(DataGridView grid, int nColumn, int nRows)
+        {
+            return Enumerable.Range(1, nRows).Where(row => Equals(grid.Rows[row].Cells[nColumn].Value, true)).ToArray();
+        }
+
         [Fact]
         public void DefaultDeviceFillsTheMagGrids()
         {
@@ -128,6 +134,46 @@ namespace Tests.BaseTests
                 Assert.Equal(0, data.GetTypeRelayForDevice(i).Count());
                 Assert.Equal(0, data.GetTypeKeyForDevice(i).Count());
             }
+            AssertNoError();
+        }
+
+        [Fact]
+        public void RelayRepliesCheckTheirFunctionRowAndSetTheRelayModel()
+        {
+            ClearErrorFile();
+            // GMV2Mag relay grid [3]: rows 1-9 the function (not used, guard, alarm, fire, technological,
+            // attention, start, starting, fault), 10 delay, 11 value, zones from 12; the main unit has three relays.
+            // Reply: block 0x4E + relay, function, delay, value, upper level, zone bytes
+            List<DataGridView> grids = new List<DataGridView> { TextGrid(32, 1), TextGrid(30, 1), TextGrid(8, 30), TextGrid(42, 35) };
+            ReadData data = new ReadData(TypeDeviceGM.GMV2Mag);
+            data.InitTypeRelayForDevice(0, TypeDeviceInputLineGMMAG.eMag, TypeMAGLine.eOutLine);
+
+            ReadConfig(data, TypeDeviceGM.GMV2Mag, grids, Config(0x4E, 14, 5, 6, 0, 1), Config(0x4F, 12, 0, 0, 1, 1),
+                       Config(0x50, 13, 0, 0, 0, 1), Config(0x51, 9, 7, 0, 0, 1));
+
+            DataGridView grid = grids[3];
+            Assert.Equal(new[] { 7 }, CheckedRows(grid, 0, 9));
+            Assert.Equal(new object[] { (byte)5, (byte)6 }, new[] { grid.Rows[10].Cells[0].Value, grid.Rows[11].Cells[0].Value });
+            Assert.Equal(new[] { 5 }, CheckedRows(grid, 1, 9));
+            Assert.Equal(new[] { 6 }, CheckedRows(grid, 2, 9));
+            Assert.Equal(new[] { 9 }, CheckedRows(grid, 3, 9));
+            CInfoAboutRelay relays = data.GetTypeRelayForDevice(0);
+            Assert.Equal(new[] { TypeRelayDevice.m_Start, TypeRelayDevice.m_Technological, TypeRelayDevice.m_Attention },
+                         new[] { relays.Get(0).Relay, relays.Get(1).Relay, relays.Get(2).Relay });
+            Assert.Equal(new[] { 7, 5, 6 }, new[] { relays.Get(0).nIndex, relays.Get(1).nIndex, relays.Get(2).nIndex });
+
+            // GMV2Grand relay grid [4]: start and starting in row 4, technological in row 6; the main unit has three relays
+            grids = new List<DataGridView> { TextGrid(1, 3), TextGrid(1, 1), TextGrid(1, 1), TextGrid(1, 1), TextGrid(41, 35) };
+            data = new ReadData(TypeDeviceGM.GMV2Grand);
+            data.InitTypeRelayForDevice(0, TypeDeviceInputLineGMV2.eBUPURIP);
+
+            ReadConfig(data, TypeDeviceGM.GMV2Grand, grids, Config(0x4E, 14), Config(0x4F, 15), Config(0x50, 12));
+
+            Assert.Equal(new[] { 6 }, CheckedRows(grids[4], 2, 8));
+            relays = data.GetTypeRelayForDevice(0);
+            Assert.Equal(new[] { TypeRelayDevice.m_Start, TypeRelayDevice.m_Starting, TypeRelayDevice.m_Technological },
+                         new[] { relays.Get(0).Relay, relays.Get(1).Relay, relays.Get(2).Relay });
+            Assert.Equal(new[] { 4, 4, 6 }, new[] { relays.Get(0).nIndex, relays.Get(1).nIndex, relays.Get(2).nIndex });
             AssertNoError();
         }
 
