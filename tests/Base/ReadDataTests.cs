@@ -46,6 +46,33 @@ namespace Tests.BaseTests
             return frame;
         }
 
+        // A configuration reply 0x8D: byte 6 the block, then its data (13 bytes in all)
+        private static byte[] Config(params byte[] byData)
+        {
+            byte[] byBlock = new byte[13];
+            byData.CopyTo(byBlock, 0);
+            return ConfiguratorTests.DataFileTests.Reply(0x8D, byBlock);
+        }
+
+        // Configuration replies as a configuration read takes them: each is the block asked for
+        private static void ReadConfig(ReadData data, TypeDeviceGM type, List<DataGridView> grids, params byte[][] replies)
+        {
+            State.ResetDefaultState(type);
+            State.bLoadConfig = true;
+            foreach (byte[] reply in replies)
+            {
+                State.nNumberSh = reply[6];
+                Assert.True(data.GetData(reply, type, grids, new List<int> { 0, 0, 0, 0, 0, 0, 0, 0, 0 }));
+            }
+            State.bLoadConfig = false;
+        }
+
+        // The checked rows among rows 1..nRows of a column
+        private static int[] CheckedRows(DataGridView grid, int nColumn, int nRows)
+        {
+            return Enumerable.Range(1, nRows).Where(row => Equals(grid.Rows[row].Cells[nColumn].Value, true)).ToArray();
+        }
+
         [Fact]
         public void DefaultDeviceFillsTheMagGrids()
         {
@@ -107,6 +134,62 @@ namespace Tests.BaseTests
                 Assert.Equal(0, data.GetTypeRelayForDevice(i).Count());
                 Assert.Equal(0, data.GetTypeKeyForDevice(i).Count());
             }
+            AssertNoError();
+        }
+
+        [Fact]
+        public void RelayRepliesCheckTheirFunctionRowAndSetTheRelayModel()
+        {
+            ClearErrorFile();
+            // GMV2Mag relay grid [3]: rows 1-9 the function (not used, guard, alarm, fire, technological,
+            // attention, start, starting, fault), 10 delay, 11 value, zones from 12; the main unit has three relays.
+            // Reply: block 0x4E + relay, function, delay, value, upper level, zone bytes
+            List<DataGridView> grids = new List<DataGridView> { TextGrid(32, 1), TextGrid(30, 1), TextGrid(8, 30), TextGrid(42, 35) };
+            ReadData data = new ReadData(TypeDeviceGM.GMV2Mag);
+            data.InitTypeRelayForDevice(0, TypeDeviceInputLineGMMAG.eMag, TypeMAGLine.eOutLine);
+
+            ReadConfig(data, TypeDeviceGM.GMV2Mag, grids, Config(0x4E, 14, 5, 6, 0, 1), Config(0x4F, 12, 0, 0, 1, 1),
+                       Config(0x50, 13, 0, 0, 0, 1), Config(0x51, 9, 7, 0, 0, 1));
+
+            DataGridView grid = grids[3];
+            Assert.Equal(new[] { 7 }, CheckedRows(grid, 0, 9));
+            Assert.Equal(new object[] { (byte)5, (byte)6 }, new[] { grid.Rows[10].Cells[0].Value, grid.Rows[11].Cells[0].Value });
+            Assert.Equal(new[] { 5 }, CheckedRows(grid, 1, 9));
+            Assert.Equal(new[] { 6 }, CheckedRows(grid, 2, 9));
+            Assert.Equal(new[] { 9 }, CheckedRows(grid, 3, 9));
+            CInfoAboutRelay relays = data.GetTypeRelayForDevice(0);
+            Assert.Equal(new[] { TypeRelayDevice.m_Start, TypeRelayDevice.m_Technological, TypeRelayDevice.m_Attention },
+                         new[] { relays.Get(0).Relay, relays.Get(1).Relay, relays.Get(2).Relay });
+            Assert.Equal(new[] { 7, 5, 6 }, new[] { relays.Get(0).nIndex, relays.Get(1).nIndex, relays.Get(2).nIndex });
+
+            // GMV2Grand relay grid [4]: start and starting in row 4, technological in row 6; the main unit has three relays
+            grids = new List<DataGridView> { TextGrid(1, 3), TextGrid(1, 1), TextGrid(1, 1), TextGrid(1, 1), TextGrid(41, 35) };
+            data = new ReadData(TypeDeviceGM.GMV2Grand);
+            data.InitTypeRelayForDevice(0, TypeDeviceInputLineGMV2.eBUPURIP);
+
+            ReadConfig(data, TypeDeviceGM.GMV2Grand, grids, Config(0x4E, 14), Config(0x4F, 15), Config(0x50, 12));
+
+            Assert.Equal(new[] { 6 }, CheckedRows(grids[4], 2, 8));
+            relays = data.GetTypeRelayForDevice(0);
+            Assert.Equal(new[] { TypeRelayDevice.m_Start, TypeRelayDevice.m_Starting, TypeRelayDevice.m_Technological },
+                         new[] { relays.Get(0).Relay, relays.Get(1).Relay, relays.Get(2).Relay });
+            Assert.Equal(new[] { 4, 4, 6 }, new[] { relays.Get(0).nIndex, relays.Get(1).nIndex, relays.Get(2).nIndex });
+            AssertNoError();
+        }
+
+        [Fact]
+        public void PuBlockRepliesFillTheirSlot()
+        {
+            ClearErrorFile();
+            // GMV2_PU: blocks 137..159 are slots 9..31, but block 148 is slot 0; code 7 is a keyboard
+            List<DataGridView> grids = new List<DataGridView> { TextGrid(1, 1), TextGrid(33, 1), TextGrid(8, 1) };
+            ReadData data = new ReadData(TypeDeviceGM.GMV2_PU);
+
+            ReadConfig(data, TypeDeviceGM.GMV2_PU, grids, Config(148, 7), Config(149, 7));
+
+            Assert.Equal(new[] { 0, 21 }, Enumerable.Range(0, 33).Where(row => grids[1].Rows[row].Cells[0].Value != null));
+            Assert.Equal(DescriptionTypDevice.NameTypeDevicePU[0], grids[1].Rows[0].Cells[0].Value);
+            Assert.Equal(TypeDeviceInputLineGMPU.eKeyBoard, data.GetTypeDeviceInputLinePU(0));
             AssertNoError();
         }
 
