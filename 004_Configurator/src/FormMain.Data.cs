@@ -76,6 +76,8 @@ namespace Configurator
                 grid.Rows.Clear();
             }
             State.bLoadConfig = true;
+            // Ячейки пишет разбор ответов, а не правка: обработчик правки ячеек молчит
+            m_bFillGrids = true;
             foreach (DataFromFile data in listData)
             {
                 try
@@ -115,6 +117,7 @@ namespace Configurator
                 }
             }
             State.bLoadConfig = false;
+            m_bFillGrids = false;
         }
     }
 }

@@ -105,7 +105,7 @@ namespace Tests.ConfiguratorTests
                              new[] { 1, 2, 3, 4, 11, 13, 16, 17, 18 }.Select(row => grid.Rows[row].Cells[5].Value).ToArray());
                 ParameterKey key = form.m_ReadData.GetTypeKeyForDevice(0).Get(0);
                 Assert.Equal(new[] { 0, 1, 0 }, new[] { key.CheckZone[7], key.CheckZone[8], key.CheckZone[9] });
-                Assert.Equal(new object[] { true, false }, new[] { 22, 23 }.Select(row => form.m_ListDataGrid[5].Rows[row].Cells[0].Value).ToArray());
+                Assert.Equal(new object[] { false, true, false }, new[] { 14, 22, 23 }.Select(row => form.m_ListDataGrid[5].Rows[row].Cells[0].Value).ToArray());
                 // Признак "все" второго блока - строка 41; первого (строка 4) не тронут
                 Assert.Equal(new object[] { false, true, true }, new[] { 4, 41, 46 }.Select(row => form.m_ListDataGrid[10].Rows[row].Cells[0].Value).ToArray());
                 Assert.Equal(2560, form.m_ListDataGrid[11].Rows[1].Cells[0].Value);
