@@ -118,6 +118,11 @@ namespace Configurator
             }
             State.bLoadConfig = false;
             m_bFillGrids = false;
+            // Гриды, которые разбор не пишет (тип реле и ключей), - по модели, как после чтения конфигурации
+            if (m_TypeDevice != TypeDeviceGM.GMPOST && m_TypeDevice != TypeDeviceGM.GMLog)
+            {
+                ShowModel();
+            }
         }
     }
 }

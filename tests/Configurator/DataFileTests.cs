@@ -251,6 +251,8 @@ namespace Tests.ConfiguratorTests
                 Assert.Equal(TypeKeyDevice.m_Siren_5m, key.Key);
                 Assert.Equal(true, gridKey.Rows[4].Cells[0].Value);
                 Assert.Equal(4, key.nIndex);
+                Assert.Equal(form.m_ReadData.GetTypeKeyTextReduction(0), gridKey.Rows[0].Cells[0].Value);
+                Assert.NotEqual(form.m_ReadData.GetTypeKeyTextReduction(1), gridKey.Rows[0].Cells[0].Value);
                 for (int i = 8; i < 30; i++)
                 {
                     bool bZone = i == 8 || i == 23 || i == 24;
