@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Base;
 using PassportEditControl;
 using Xunit;
+using static Tests.ConfiguratorTests.DataFileTests;
 
 namespace Tests.BaseTests
 {
@@ -44,14 +45,6 @@ namespace Tests.BaseTests
             byData.CopyTo(frame, 0);
             frame[frame.Length - 1] = (byte)new CRC().CRC_16(0, frame);
             return frame;
-        }
-
-        // A configuration reply 0x8D: byte 6 the block, then its data (13 bytes in all)
-        private static byte[] Config(params byte[] byData)
-        {
-            byte[] byBlock = new byte[13];
-            byData.CopyTo(byBlock, 0);
-            return ConfiguratorTests.DataFileTests.Reply(0x8D, byBlock);
         }
 
         // Configuration replies as a configuration read takes them: each is the block asked for

@@ -43,7 +43,7 @@ namespace Tests.ConfiguratorTests
         /// <summary>
         /// Ответ конфигурации 0x8D: байт 6 - блок, остальное - до 20 байт
         /// </summary>
-        private static byte[] Config(params byte[] byData)
+        internal static byte[] Config(params byte[] byData)
         {
             byte[] byBlock = new byte[13];
             byData.CopyTo(byBlock, 0);
