@@ -4117,8 +4117,8 @@ namespace Base
                             hsEdit = new HsEdit();
                         }
                         HS hs = ListDataGrid.Rows[indexTelefon].Cells[indexItem].Value as HS;
-                        // If no shield is ticked, an HS already in the cell has all its shields cleared.
-                        if (bAnyChecked || (hs != null))
+                        // If no shield is ticked, the cell is left as it was.
+                        if (bAnyChecked)
                         {
                             if (hs == null)
                             {
@@ -4161,7 +4161,7 @@ namespace Base
                                 hs.Number27 = statesSH[27];
                                 hs.Number28 = statesSH[28];
                                 hs.Number29 = statesSH[29];
-                                hs.IsChanged = bAnyChecked;
+                                hs.IsChanged = true;
                             }
                             hsEdit.SetupControls(hs);
                             ListDataGrid.Rows[indexTelefon].Cells[indexItem].Value = hs;
